@@ -58,7 +58,7 @@ namespace Snooker_Manager_POS.Forms
                 {
                     Player      = t.MemberId.HasValue && members.TryGetValue(t.MemberId.Value, out var n) ? n : "(Unknown)",
                     Time        = t.Date,
-                    Issued      = t.Type == TransactionType.Issuance ? t.Amount : null,
+                    Issued      = t.Type == TransactionType.Credit ? t.Amount : null,
                     Received    = t.Type == TransactionType.Payment  ? t.Amount : null,
                     Description = t.Description ?? string.Empty
                 })

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Snooker_Manager_POS.Data;
 using Snooker_Manager_POS.Logic;
 using Snooker_Manager_POS.Models;
-using Snooker_Manager_POS.Data.Repositories;
 
 namespace Snooker_Manager_POS.Forms
 {

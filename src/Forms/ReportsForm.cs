@@ -628,7 +628,7 @@ namespace Snooker_Manager_POS.Forms
         private void DisplayEndOfDayHistory(DateTime startDate, DateTime endDate)
         {
             var records = _services.History
-                .GetEndOfDayHistory(startDate, endDate, maxLimit: 90)
+                .GetEndOfDayHistory(startDate, endDate, limit: 90)
                 .Select(r => new
                 {
                     DayStart        = r.DayStartTime.ToString("g"),

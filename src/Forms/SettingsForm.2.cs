@@ -1,4 +1,3 @@
-using Snooker_Manager_POS.Controls;
 using Snooker_Manager_POS.Logic;
 using System;
 using System.Drawing.Printing;
@@ -562,9 +561,9 @@ public partial class SettingsForm : Form, ITableSettingsView, IMemberSettingsVie
         var outcome =
             _tableController.AddOrUpdateTable(txtTableName.Text, chkIsSpecialTable.Checked, category, _selectedTable,
                 this);
-        // Any outcome other than ValidationFailed reloads tables from the store and resets the
+        // Any outcome other than NoChange reloads tables from the store and resets the
         // form.
-        if (outcome != TableSettingsOutcome.ValidationFailed)
+        if (outcome != TableSettingsOutcome.NoChange)
         {
             _clubConfig.Tables = AppServices.Default.Tables.GetAll();
             RefreshTablesListBox();
@@ -639,7 +638,7 @@ public partial class SettingsForm : Form, ITableSettingsView, IMemberSettingsVie
             return;
         }
 
-        if (outcome == MemberSettingsOutcome.ValidationFailed)
+        if (outcome == MemberSettingsOutcome.NoChange)
         {
             txtMemberName.Focus();
         }

@@ -40,9 +40,9 @@ namespace Snooker_Manager_POS.Forms
                 _membersBindingList.Remove(member);
                 ClearMembersForm();
             }
-            else if (outcome == MemberSettingsOutcome.NotFound)
+            else if (outcome == MemberSettingsOutcome.NoChange)
             {
-                // NotFound means the grid is out of step with the store, so it is reloaded in
+                // NoChange may mean the grid is out of step with the store, so it is reloaded in
                 // full.
                 RefreshMembersGrid();
             }
@@ -184,9 +184,9 @@ namespace Snooker_Manager_POS.Forms
                 this
             );
 
-            // Any outcome other than None counts as a finished add or update, and the form is
+            // Any outcome other than NoChange counts as a finished add or update, and the form is
             // reset for the next entry.
-            if (outcome != CanteenSettingsOutcome.None)
+            if (outcome != CanteenSettingsOutcome.NoChange)
             {
                 ClearCanteenForm();
             }
@@ -589,7 +589,7 @@ namespace Snooker_Manager_POS.Forms
                         // The third argument lets extraction overwrite files already in the
                         // database folder; the connection pools are cleared and finalizers run
                         // first so no pooled SQLite handle still holds those files open.
-                        System.IO.Compression.ZipFile.ExtractToDirectory(openFileDialog.FileName, dbDirectory, true);
+                        System.IO.Compression.ZipFile.ExtractToDirectoryAsync(openFileDialog.FileName, dbDirectory, true).GetAwaiter().GetResult();
                         MessageBox.Show("Restore successful! The application will now close. Please restart it to load the restored data.", "Restore Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         // The application exits instead of reloading because objects still in
                         // memory were read from the files that have just been replaced; only a

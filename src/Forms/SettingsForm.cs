@@ -1,7 +1,4 @@
-using Snooker_Manager_POS.Data;
-using Snooker_Manager_POS.Exceptions;
 using Snooker_Manager_POS.Logic;
-using Snooker_Manager_POS.Logic.Printing;
 using Snooker_Manager_POS.Logic.Controllers;
 using Snooker_Manager_POS.Models;
 using System.Collections.Generic;

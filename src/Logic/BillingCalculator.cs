@@ -191,7 +191,7 @@ namespace Snooker_Manager_POS.Logic
             overtimeCost = 0;
             // Overtime is measured against the booked end time, using now for a session still
             // running.
-            if (session.ReservationBookedEndTime.HasValue && config.ReservationOvertimePolicy == ReservationOvertimePolicy.EndTime)
+            if (session.ReservationBookedEndTime.HasValue && config.ReservationOvertimePolicy == ReservationOvertimePolicy.GraceThenPerMinute)
             {
                 DateTime effectiveEnd = session.EndTime ?? DateTime.Now;
                 if (effectiveEnd > session.ReservationBookedEndTime.Value)

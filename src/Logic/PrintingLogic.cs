@@ -5,9 +5,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Data; 
 using Snooker_Manager_POS.Models;
-using Snooker_Manager_POS.Core.Printing;
-using Snooker_Manager_POS.Core;
-using Snooker_Manager_POS.Core.Interfaces;
 using Snooker_Manager_POS.ViewModels;
 
 namespace Snooker_Manager_POS.Logic

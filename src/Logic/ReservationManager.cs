@@ -154,7 +154,7 @@ namespace Snooker_Manager_POS.Logic
             {
                 // This status check runs only after the conflict check. A reservation with any
                 // other status reports NotFound instead of updating.
-                if (existing.Status != ReservationStatus.Confirmed && existing.Status != ReservationStatus.Available) return RescheduleResult.NotFound();
+                if (existing.Status != ReservationStatus.Confirmed && existing.Status != ReservationStatus.Pending) return RescheduleResult.NotFound();
                 existing.ReservationTime = newStart;
                 existing.DurationMinutes = duration;
                 _reservations.Update(existing, transaction);

@@ -42,7 +42,7 @@ namespace Snooker_Manager_POS.Logic
 
             IEnumerable<Reservation> filtered = category switch
             {
-                CategoryUpcoming => inWindow.Where(r => (r.Status == ReservationStatus.Available || r.Status == ReservationStatus.Confirmed) && r.ReservationTime >= now),
+                CategoryUpcoming => inWindow.Where(r => (r.Status == ReservationStatus.Pending || r.Status == ReservationStatus.Confirmed) && r.ReservationTime >= now),
                 CategoryNoShows => inWindow.Where(r => r.Status == ReservationStatus.NoShow),
                 CategoryCompleted => inWindow.Where(r => r.Status == ReservationStatus.Completed),
                 CategoryCancelled => inWindow.Where(r => r.Status == ReservationStatus.Cancelled),

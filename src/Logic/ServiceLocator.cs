@@ -30,13 +30,6 @@ namespace Snooker_Manager_POS.Logic
         Move
     }
 
-    public interface ILogger
-    {
-        void LogInformation(string message);
-        void LogWarning(string message);
-        void LogError(string message, Exception ex = null);
-    }
-
     public interface INotificationService
     {
         void ShowMessage(string message, string title, NotificationType type);
@@ -58,38 +51,5 @@ namespace Snooker_Manager_POS.Logic
         void InsertStandaloneCanteenSaleItem(object saleItem);
         void InsertStandaloneCanteenSaleItem(string saleId, string itemId, int quantity);
         void InsertStandaloneCanteenSaleItem(int saleId, int canteenItemId, int quantity);
-    }
-
-    /// <summary>
-    /// One access point for every repository and service. The Create methods return a new service
-    /// object on each call.
-    /// </summary>
-    public interface IAppServices
-    {
-        IDatabaseService Database { get; }
-        IConfigurationRepository Configuration { get; }
-        IMemberRepository Members { get; }
-        ISessionRepository Sessions { get; }
-        ITableRepository Tables { get; }
-        IHistoryRepository History { get; }
-        ICanteenRepository Canteen { get; }
-        ICashbookRepository Cashbook { get; }
-        IUserRepository Users { get; }
-        IAuditRepository Audit { get; }
-        IShiftRepository Shifts { get; }
-        IReservationRepository Reservations { get; }
-        ICanteenReportRepository CanteenReport { get; }
-        ITransactionRepository Transactions { get; }
-        INotificationService Notifications { get; }
-        ILogger Logger { get; }
-
-        PaymentProcessor CreatePaymentProcessor();
-        TableManager CreateTableManager();
-        AuditLogger CreateAuditLogger();
-        TimedRoundEndService CreateTimedRoundEndService();
-        SessionSegmentService CreateSessionSegmentService();
-        SessionTransitionService CreateSessionTransitionService();
-        MoveFlowService CreateMoveFlowService();
-        ReservationManager CreateReservationManager();
     }
 }

@@ -110,7 +110,7 @@ namespace Snooker_Manager_POS.Logic
         /// </summary>
         public void InheritGameTypeIfPeerActive(PlayerSession session, int targetTableId, ISessionRepository sessions)
         {
-            if (session.BillingMode != TableBillingMode.Framed) return;
+            if (session.BillingMode != TableBillingMode.PerFrame) return;
 
             var peer = sessions.GetActiveByTableId(targetTableId).FirstOrDefault(s => s.SessionId != session.SessionId);
             if (peer == null) return;

@@ -85,9 +85,9 @@ namespace Snooker_Manager_POS.Logic
                 if (raw.Length < nonceSize + tagSize)
                     return false;
 
-                byte[] nonce  = raw[..nonceSize];
-                byte[] tag    = raw[nonceSize..(nonceSize + tagSize)];
-                byte[] cipher = raw[(nonceSize + tagSize)..];
+                byte[] nonce  = raw.Take(nonceSize).ToArray();
+                byte[] tag    = raw.Skip(nonceSize).Take(tagSize).ToArray();
+                byte[] cipher = raw.Skip(nonceSize + tagSize).ToArray();
                 byte[] plain  = new byte[cipher.Length];
 
                 using var aes = new AesGcm(DeriveKey(), tagSize);

@@ -52,7 +52,7 @@ namespace Snooker_Manager_POS.Logic
                         }
                         else
                         {
-                            modeStr = firstPlayer.BillingMode == SessionBillingMode.Frames ? "Frames" : "Timed";
+                            modeStr = firstPlayer.BillingMode == TableBillingMode.PerFrame ? "Frames" : "Timed";
                         }
                     }
 

@@ -447,7 +447,7 @@ public class TimedRoundEndService
     {
         // Create segment capturing the round
         var segment = SegmentFactory.CreateSegmentFromSession(
-            session, table, now, config, ignorePause: true);
+            session, table, now, config, includePendingPause: true);
 
         // For forceZeroCost (non-payer under OnePlayerPays), zero out
         // the cost delta on the segment. The segment still records the
@@ -461,7 +461,7 @@ public class TimedRoundEndService
             segment.PopulateRates(config, table.IsSpecial,
                 session.BilliardGameType, session.TimedPlayerCount,
                 isTimedBillPayer: false,
-                sessionBillingRule: session.SessionBillingRuleOverride ?? config.TimedBillingRule);
+                timedBillingRule: session.SessionBillingRuleOverride ?? config.TimedBillingRule);
         }
 
         // The segment is appended before the round fields are cleared because the factory reads

@@ -151,7 +151,7 @@ namespace Snooker_Manager_POS.Logic.Advanced
             if (targetTable == null) throw new ArgumentNullException(nameof(targetTable));
             if (services == null) throw new ArgumentNullException(nameof(services));
 
-            if (targetTable.GameCategory != GameCategory.Snooker)
+            if (targetTable.GameCategory != TableGameCategory.Snooker)
                 return AdvancedStartOutcome.Blocked(
                     "Advanced mode is only available for Snooker tables.");
 
@@ -178,7 +178,7 @@ namespace Snooker_Manager_POS.Logic.Advanced
                 {
                     // A null source table passes this check, so a held session whose table is gone
                     // is not blocked.
-                    if (slot.SourceTable != null && slot.SourceTable.GameCategory != GameCategory.Snooker)
+                    if (slot.SourceTable != null && slot.SourceTable.GameCategory != TableGameCategory.Snooker)
                     {
                         return AdvancedStartOutcome.Blocked(
                             $"'{slot.Member.Name}' is currently on a Billiards table. " +
@@ -309,8 +309,8 @@ namespace Snooker_Manager_POS.Logic.Advanced
                 TableBillingMode.Advanced,
                 DateTime.Now,
                 config,
-                interactivePrompt: null,
-                affectedSessions: new List<PlayerSession> { nonPayerSlot.ExistingSession! });
+                activePeerOnTarget: null,
+                activeTimedPeersOnSource: new List<PlayerSession> { nonPayerSlot.ExistingSession! });
 
             if (plan.IsBlocked)
             {
@@ -441,8 +441,8 @@ namespace Snooker_Manager_POS.Logic.Advanced
                 TableBillingMode.Advanced,
                 DateTime.Now,
                 config,
-                interactivePrompt: null,
-                affectedSessions: affected);
+                activePeerOnTarget: null,
+                activeTimedPeersOnSource: affected);
 
             if (plan.IsBlocked)
                 return TimedPrepResult.BlockedReason(plan.BlockReason ?? "Move blocked.");

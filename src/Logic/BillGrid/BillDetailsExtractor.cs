@@ -61,7 +61,7 @@ namespace Snooker_Manager_POS.Logic.BillGrid
         {
             // Any category other than Snooker is treated as billiards, so a new category would
             // land in the billiard grids.
-            if (seg.GameCategory == GameCategory.Snooker)
+            if (seg.GameCategory == TableGameCategory.Snooker)
                 AppendSnookerRow(seg, playerName, isAdvanced, isRoundingEnabled, data);
             else
                 AppendBilliardRow(seg, playerName, isRoundingEnabled, data);

@@ -187,14 +187,14 @@ public sealed class PerFrameSessionController
         }
 
         // Only red tables have a frame type; other categories return null and are never prompted.
-        if (table.GameCategory != GameCategory.Red)
+        if (table.GameCategory != TableGameCategory.Snooker)
         {
             return null;
         }
 
         // Only per-frame sessions missing a type are repaired; other billing modes are left alone.
         var sessionsMissingFrameType = table.ActiveSessions
-            .Where(s => s.BillingMode == SessionBillingMode.PerFrame && !s.FrameType.HasValue)
+            .Where(s => s.BillingMode == TableBillingMode.PerFrame && !s.FrameType.HasValue)
             .ToList();
 
         if (sessionsMissingFrameType.Count == 0)

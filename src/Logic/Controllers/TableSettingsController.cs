@@ -73,7 +73,7 @@ public sealed class TableSettingsController
                 selectedTable.Name = newName;
                 selectedTable.IsSpecial = isSpecial;
                 selectedTable.GameCategory = category;
-                _tables.Update(selectedTable, tx: null);
+                _tables.Update(selectedTable, transaction: null);
 
                 view.Notify("Success", $"Table '{newName}' updated successfully.", NotificationType.Information);
                 return TableSettingsOutcome.TableUpdated;
@@ -89,7 +89,7 @@ public sealed class TableSettingsController
             };
             // The new table starts with empty session lists so later code can read ActiveSessions
             // without checking for null.
-            _tables.Insert(newTable, tx: null);
+            _tables.Insert(newTable, transaction: null);
 
             view.Notify("Success", $"Table '{newName}' added successfully.", NotificationType.Information);
             return TableSettingsOutcome.TableAdded;
@@ -137,7 +137,7 @@ public sealed class TableSettingsController
             {
                 return TableSettingsOutcome.NoChange;
             }
-            _tables.Delete(selectedTable.Id, tx: null);
+            _tables.Delete(selectedTable.Id, transaction: null);
             view.Notify("Deleted", $"Table '{selectedTable.Name}' has been permanently deleted.", NotificationType.Information);
         }
         else
@@ -146,7 +146,7 @@ public sealed class TableSettingsController
             {
                 return TableSettingsOutcome.NoChange;
             }
-            _tables.Archive(selectedTable.Id, tx: null);
+            _tables.Archive(selectedTable.Id, transaction: null);
             view.Notify("Archived", $"Table '{selectedTable.Name}' has been archived and renamed.", NotificationType.Information);
         }
 

@@ -162,7 +162,7 @@ public sealed class TimedSessionController
             if (!session.IsPaused) session.Pause();
             CreateTimedSegmentSnapshot(session, table, endedAt, club);
             session.Pause();
-            _sessions.Update(session, tx: null);
+            _sessions.Update(session, transaction: null);
         }
 
         return SessionControllerOutcome.Refresh;
@@ -198,7 +198,7 @@ public sealed class TimedSessionController
             EndRoundForPlayerResult onlyResult = endService.PrepareEndForPlayer(
                 only, new List<PlayerSession>(), table, DateTime.Now, clubForRound, EndReason.EndAllOnTable);
             onlyResult.Commit();
-            _sessions.Update(only, tx: null);
+            _sessions.Update(only, transaction: null);
             return SessionControllerOutcome.Refresh;
         }
 
@@ -223,7 +223,7 @@ public sealed class TimedSessionController
             // Every path through this block ends in exactly one of Commit, AlternativeCommit or
             // Rollback.
             if (payerAnswer == EndPayerChoice.Cancel) { result.Rollback(); return SessionControllerOutcome.NoChange; }
-            if (payerAnswer == EndPayerChoice.Yes) result.Commit();            // charge
+            if (payerAnswer == EndPayerChoice.Charge) result.Commit();            // charge
             else result.AlternativeCommit();                                   // move to the remaining player
         }
         else
@@ -237,10 +237,10 @@ public sealed class TimedSessionController
             result.Commit();
         }
 
-        _sessions.Update(target, tx: null); // the ended player's and the peers' sessions
+        _sessions.Update(target, transaction: null); // the ended player's and the peers' sessions
         foreach (var peer in others)
         {
-            _sessions.Update(peer, tx: null);
+            _sessions.Update(peer, transaction: null);
         }
         return SessionControllerOutcome.Refresh;
     }

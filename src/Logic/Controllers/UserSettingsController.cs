@@ -75,7 +75,7 @@ public sealed class UserSettingsController
                 PasswordHash = BCrypt.Net.BCrypt.HashPassword(password),
                 Role = role
             };
-            _users.Insert(newUser, tx: null);
+            _users.Insert(newUser, transaction: null);
             return UserSettingsOutcome.UserAdded;
         }
         catch (Exception ex)
@@ -142,7 +142,7 @@ public sealed class UserSettingsController
             {
                 selectedUser.PasswordHash = BCrypt.Net.BCrypt.HashPassword(newPassword);
             }
-            _users.Update(selectedUser, tx: null);
+            _users.Update(selectedUser, transaction: null);
 
             view.Notify("Success", "User updated successfully.", NotificationType.Information);
             return UserSettingsOutcome.UserUpdated;
@@ -185,7 +185,7 @@ public sealed class UserSettingsController
 
         try
         {
-            _users.Delete(userToDelete.Id, tx: null);
+            _users.Delete(userToDelete.Id, transaction: null);
             return UserSettingsOutcome.UserDeleted;
         }
         catch (Exception ex)

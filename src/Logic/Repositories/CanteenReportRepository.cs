@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Snooker_Manager_POS.Services;
 
 namespace Snooker_Manager_POS.Logic.Repositories
 {
