@@ -109,7 +109,10 @@ namespace Snooker_Manager_POS.Logic
             InitializeDatabase();
         }
 
-        public IDbConnection GetConnection()
+        /// <summary>For a subclass whose database is elsewhere: sets no local path and creates no file.</summary>
+        protected DatabaseService() { }
+
+        public virtual IDbConnection GetConnection()
         {
             // ReadWriteCreate creates the file on first use. The constructor creates the parent
             // folder before calling InitializeDatabase for this reason.
@@ -739,7 +742,7 @@ namespace Snooker_Manager_POS.Logic
              connection.Execute(sql, new { SaleId = saleId, CanteenItemId = canteenItemId, Quantity = quantity });
          }
 
-         public void BackupDatabase(string destinationPath)
+         public virtual void BackupDatabase(string destinationPath)
          {
              // VACUUM INTO fails if the destination file exists, so an old backup is deleted
              // first. The result is a compacted, self-contained copy taken from one consistent

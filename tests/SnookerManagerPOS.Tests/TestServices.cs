@@ -1,5 +1,7 @@
 using Snooker_Manager_POS.Logic;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SnookerManagerPOS.Tests;
 
 /// <summary>
@@ -33,4 +35,16 @@ public sealed class RecordingNotifications : INotificationService
     public List<(string Message, string Title, NotificationType Type)> Shown { get; } = new();
 
     public void ShowMessage(string message, string title, NotificationType type) => Shown.Add((message, title, type));
+}
+
+public static class FreePort
+{
+    public static int Next()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
 }
