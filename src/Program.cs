@@ -140,7 +140,7 @@ namespace Snooker_Manager_POS
                         }
 
                         var dashboard = new DashboardForm(services);
-                        var tracker = new UsageTrackerForm(dashboard);
+                        using var tracker = new UsageTrackerForm(dashboard);
                         tracker.Show();
                         Application.Run(dashboard);
 

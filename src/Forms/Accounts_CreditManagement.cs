@@ -104,7 +104,7 @@ namespace Snooker_Manager_POS.Forms
             dgvTransactionHistory.Columns.Add(new DataGridViewTextBoxColumn { Name = "Type", HeaderText = "Type", DataPropertyName = "Type", Width = 80 });
             // A fixed culture makes the amount column use that culture's currency format whatever
             // the machine's regional settings are.
-            dgvTransactionHistory.Columns.Add(new DataGridViewTextBoxColumn { Name = "Amount", HeaderText = "Amount", DataPropertyName = "Amount", Width = 100, DefaultCellStyle = new DataGridViewCellStyle { Format = "C2", FormatProvider = new System.Globalization.CultureInfo("en-PK") } });
+            dgvTransactionHistory.Columns.Add(new DataGridViewTextBoxColumn { Name = "Amount", HeaderText = "Amount", DataPropertyName = "Amount", Width = 100, DefaultCellStyle = new DataGridViewCellStyle { Format = "C2", FormatProvider = new System.Globalization.CultureInfo("ur-PK") } });
             dgvTransactionHistory.Columns.Add(new DataGridViewTextBoxColumn { Name = "Description", HeaderText = "Description", DataPropertyName = "Description", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
         }
 

@@ -204,6 +204,34 @@ namespace Snooker_Manager_POS.Forms
             }
         }
 
+        /// <summary>
+        /// A stable identifier of this machine for the licence portal: a hash of the machine id that
+        /// the operating system keeps (the Windows MachineGuid, or /etc/machine-id elsewhere), so it
+        /// survives reinstalls of the program.
+        /// </summary>
+        internal static string GetHardwareId()
+        {
+            string? machineId = null;
+            try
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    using var key = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64)
+                        .OpenSubKey(@"SOFTWARE\Microsoft\Cryptography");
+                    machineId = key?.GetValue("MachineGuid") as string;
+                }
+                else if (System.IO.File.Exists("/etc/machine-id"))
+                {
+                    machineId = System.IO.File.ReadAllText("/etc/machine-id").Trim();
+                }
+            }
+            catch { /* fall back to the machine name below */ }
+
+            if (string.IsNullOrEmpty(machineId)) machineId = Environment.MachineName;
+            byte[] hash = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(machineId));
+            return BitConverter.ToString(hash, 0, 16).Replace("-", string.Empty);
+        }
+
         private void txtUsername_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)

@@ -45,7 +45,7 @@ namespace Snooker_Manager_POS.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap DALVITIX_Soft_Solutions_Main_Logo {
+        internal static System.Drawing.Bitmap IxviVio_Main_Logo {
             get {
                 object obj = ResourceManager.GetObject("DALVITIX Soft Solutions Main Logo", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
