@@ -1,3 +1,4 @@
+using Snooker_Manager_POS.Forms;
 using Snooker_Manager_POS.Logic;
 using Snooker_Manager_POS.Models;
 
@@ -94,8 +95,14 @@ public class CreditAndPaymentTests
         Assert.Equal(-200m, services.Members.GetById(member.Id).Balance);
         Assert.Contains(services.Members.GetAllTransactions(), t => t.MemberId == member.Id && t.Type == TransactionType.Credit && t.Amount == 200m);
         Assert.Contains(services.Cashbook.GetAll(), e => e.Amount == 100m && e.FlowType == CashFlowType.In);
-        Assert.Single(services.History.GetBillsByPlayerName("Bilal"));
         Assert.DoesNotContain(services.Sessions.GetAllActive(), s => s.SessionId == session.SessionId);
+
+        // The saved bill, as the player report shows it.
+        using var details = new PlayerBillDetailsForm("Bilal", services);
+        details.Show();
+        Application.DoEvents();
+        Assert.Equal("Snooker - Per Frame", details.Controls.Find("flpSections", true).Single().Controls[0].Text);
+        Assert.Equal("Total: Rs 300.00", details.Controls.Find("lblTotal", true).Single().Text);
     }
 
     [Fact]
