@@ -165,19 +165,16 @@ namespace Snooker_Manager_POS.Forms
             // btnAccounts
             // 
             btnAccounts.Name = "btnAccounts";
-            btnAccounts.Size = new Size(215, 45);
             btnAccounts.Text = "Accounts && Credit";
             // 
             // btnReports
             // 
             btnReports.Name = "btnReports";
-            btnReports.Size = new Size(215, 45);
             btnReports.Text = "Reports";
             // 
             // btnLogout
             // 
             btnLogout.Name = "btnLogout";
-            btnLogout.Size = new Size(215, 45);
             btnLogout.Text = "Logout";
             // 
             // lblFooter
