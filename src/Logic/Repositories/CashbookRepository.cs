@@ -17,23 +17,25 @@ namespace Snooker_Manager_POS.Logic.Repositories
         }
 
         /// <summary>
-        /// Entry.FlowType is stored in the Type column. With a transaction, the caller owns the
-        /// connection and it is neither opened nor disposed here.
+        /// Entry.FlowType is stored in the Type column, and Date as an "o" string as the range query
+        /// compares it. With a transaction, the caller owns the connection and it is neither opened
+        /// nor disposed here.
         /// </summary>
         public void Insert(CashbookEntry entry, IDbTransaction? transaction = null)
         {
             var connection = transaction?.Connection ?? _connectionFactory();
             const string sql = "INSERT INTO CashbookEntries (Date, Description, Amount, Type, Category) " +
                                "VALUES (@Date, @Description, @Amount, @FlowType, @Category);";
+            var row = new { Date = entry.Date.ToString("o"), entry.Description, entry.Amount, entry.FlowType, entry.Category };
             if (transaction is null)
             {
                 using var conn = connection;
                 conn.Open();
-                conn.Execute(sql, entry);
+                conn.Execute(sql, row);
             }
             else
             {
-                connection.Execute(sql, entry, transaction);
+                connection.Execute(sql, row, transaction);
             }
         }
 
@@ -47,8 +49,7 @@ namespace Snooker_Manager_POS.Logic.Repositories
         }
 
         /// <summary>
-        /// Both ends are inclusive. Dates are compared as text against "o" strings, so rows are
-        /// matched correctly only if Date was stored in that same format.
+        /// Both ends are inclusive. Dates are compared as text against "o" strings.
         /// </summary>
         public List<CashbookEntry> GetByDateRange(DateTime from, DateTime to)
         {

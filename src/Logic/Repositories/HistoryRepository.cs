@@ -69,6 +69,13 @@ namespace Snooker_Manager_POS.Logic.Repositories
                     (@Player1Name, @Player2Name, @GameType, @FramesPlayed,
                      @WinnerName, @Timestamp, @TotalBillAmount,
                      @TableId, @TableName, @FramesDiscount, @CanteenDiscount);";
+            // Timestamp is stored as an "o" string, as the range query compares it.
+            var row = new
+            {
+                entry.Player1Name, entry.Player2Name, entry.GameType, entry.FramesPlayed,
+                entry.WinnerName, Timestamp = entry.Timestamp.ToString("o"), entry.TotalBillAmount,
+                entry.TableId, entry.TableName, entry.FramesDiscount, entry.CanteenDiscount
+            };
 
             // Only a self-created connection is opened and disposed; a borrowed transaction's
             // connection is already open and belongs to the caller, so disposing it here would
@@ -78,12 +85,12 @@ namespace Snooker_Manager_POS.Logic.Repositories
                 using (connection)
                 {
                     connection.Open();
-                    connection.Execute(sql, entry);
+                    connection.Execute(sql, row);
                 }
             }
             else
             {
-                connection.Execute(sql, entry, transaction: transaction);
+                connection.Execute(sql, row, transaction: transaction);
             }
         }
 
