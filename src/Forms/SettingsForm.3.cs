@@ -35,9 +35,9 @@ namespace Snooker_Manager_POS.Forms
             var outcome = _memberController.RemoveMember(member, this);
             if (outcome == MemberSettingsOutcome.MemberRemoved)
             {
-                // On success the row is dropped from the binding list directly instead of
-                // reloading the whole grid.
-                _membersBindingList.Remove(member);
+                // The member was fetched again from the store, so it is not the grid's own row
+                // object: the grid is reloaded.
+                RefreshMembersGrid();
                 ClearMembersForm();
             }
             else if (outcome == MemberSettingsOutcome.NoChange)
@@ -353,8 +353,9 @@ namespace Snooker_Manager_POS.Forms
 
             if (outcome == UserSettingsOutcome.UserUpdated)
             {
-                // The user object was updated in place, so resetting bindings refreshes the grid.
-                _usersBindingList.ResetBindings();
+                // The user updated is the store's copy, not the grid's row object, so the grid is
+                // reloaded.
+                RefreshUsersGrid();
                 txtPassword.Clear();
             }
         }
@@ -366,11 +367,11 @@ namespace Snooker_Manager_POS.Forms
             var userToDelete = AppServices.Default.Users.GetByUsername(username);
 
             var outcome = _userController.DeleteUser(userToDelete, this);
-            // The lookup may return null; the controller is still called with it, but the list is
-            // touched only when a real user was deleted.
+            // The lookup may return null; the controller is still called with it, but the grid is
+            // reloaded only when a real user was deleted.
             if (outcome == UserSettingsOutcome.UserDeleted && userToDelete != null)
             {
-                _usersBindingList.Remove(userToDelete);
+                RefreshUsersGrid();
             }
         }
 

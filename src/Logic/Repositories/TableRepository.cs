@@ -207,9 +207,9 @@ namespace Snooker_Manager_POS.Logic.Repositories
                 connection.Open();
                 // Reservations marked 'Cancelled' do not count.
                 const string sql = "SELECT COUNT(1) FROM Reservations WHERE TableName = @TableName AND ReservationTime > @Now AND Status != 'Cancelled';";
-                // The current time is sent in round-trip "o" format, so the comparison is against
-                // text and relies on ReservationTime being stored in the same format.
-                return connection.ExecuteScalar<int>(sql, new { TableName = tableName, Now = DateTime.Now.ToString("o") }) > 0;
+                // The comparison is against text: the current time is sent as a DateTime, which the
+                // provider writes in the same format as the stored ReservationTime.
+                return connection.ExecuteScalar<int>(sql, new { TableName = tableName, Now = DateTime.Now }) > 0;
             }
         }
     }
