@@ -58,6 +58,7 @@ namespace Snooker_Manager_POS.Forms
             btnViewCreditDetails = new Button();
             btnEndShift = new Button();
             btnPrint = new Button();
+            btnCloseDay = new Button();
             tableLayoutPanel12 = new TableLayoutPanel();
             tableLayoutPanel1.SuspendLayout();
             tableLayoutPanel5.SuspendLayout();
@@ -622,6 +623,20 @@ namespace Snooker_Manager_POS.Forms
             btnEndShift.Text = "End Shift";
             btnEndShift.UseVisualStyleBackColor = false;
             // 
+            // btnCloseDay
+            // 
+            btnCloseDay.BackColor = Color.DarkSlateGray;
+            btnCloseDay.Dock = DockStyle.Bottom;
+            btnCloseDay.FlatAppearance.BorderSize = 0;
+            btnCloseDay.FlatStyle = FlatStyle.Flat;
+            btnCloseDay.ForeColor = Color.White;
+            btnCloseDay.Location = new Point(0, 641);
+            btnCloseDay.Name = "btnCloseDay";
+            btnCloseDay.Size = new Size(875, 35);
+            btnCloseDay.TabIndex = 26;
+            btnCloseDay.Text = "Close Day";
+            btnCloseDay.UseVisualStyleBackColor = false;
+            // 
             // btnPrint
             // 
             btnPrint.Anchor = AnchorStyles.Left | AnchorStyles.Right;
@@ -663,10 +678,11 @@ namespace Snooker_Manager_POS.Forms
             // 
             AutoScaleDimensions = new SizeF(7F, 15F);
             AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(875, 641);
+            ClientSize = new Size(875, 676);
             Controls.Add(tableLayoutPanel12);
             Controls.Add(btnBackup);
             Controls.Add(btnEndShift);
+            Controls.Add(btnCloseDay);
             Controls.Add(tableLayoutPanel1);
             Icon = (Icon)resources.GetObject("$this.Icon");
             Margin = new Padding(4, 3, 4, 3);
@@ -741,6 +757,7 @@ namespace Snooker_Manager_POS.Forms
         private TableLayoutPanel tableLayoutPanel11;
         private Label label13;
         private Button btnPrint;
+        private Button btnCloseDay;
         private TableLayoutPanel tableLayoutPanel12;
     }
 }

@@ -34,6 +34,7 @@ namespace Snooker_Manager_POS.Forms
                 btnViewCreditDetails.Text = isPro ? "View Credit Details" : "View Credit Details (Pro)";
             }
             if (btnEndShift != null) btnEndShift.Click += BtnEndShift_Click;
+            btnCloseDay.Click += BtnCloseDay_Click;
 
             AppTheme.ApplyPanelStyle(tableLayoutPanel2);
             AppTheme.ApplyPanelStyle(tableLayoutPanel3);
@@ -306,6 +307,32 @@ namespace Snooker_Manager_POS.Forms
             MessageBox.Show(
                 $"Shift ended successfully.\n\nStarting Cash: {shift.StartingCash:F2}\nExpected: {expectedCash:F2}\nActual: {endingCash:F2}\nDiscrepancy: {discrepancy:F2}",
                 "Shift Closed", MessageBoxButtons.OK, discrepancy == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Warning);
+        }
+
+        private void BtnCloseDay_Click(object? sender, EventArgs e)
+        {
+            if (MessageBox.Show("Close the day? Its figures are stored and the next business day starts now.", "Close Day", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                CloseDay();
+        }
+
+        /// <summary>
+        /// Stores the day's figures and starts the next business day where they end. A day with
+        /// nothing recorded is not closed.
+        /// </summary>
+        internal void CloseDay()
+        {
+            var data = GenerateReportData();
+            var user = AuthManager.CurrentUser;
+            var record = EndOfDayRecord.FromReportData(data, user?.Id, user?.Username);
+            if (!record.HasAnyActivity)
+            {
+                _services.Notifications.ShowMessage("Nothing has been recorded since the day started, so there is no day to close.", "Close Day", NotificationType.Information);
+                return;
+            }
+
+            _services.History.CloseDay(record, data.EndTime);
+            DisplayReport();
+            _services.Notifications.ShowMessage($"The day is closed. The next business day started at {data.EndTime:g}.", "Day Closed", NotificationType.Information);
         }
 
         private void EnsureWriteOffRow(decimal totalWaiveOffs)
