@@ -26,6 +26,7 @@ namespace Snooker_Manager_POS.Forms
         private Button btnAccounts = null!;
         private Button btnReports = null!;
         private Button btnSettings = null!;
+        private Button btnEndOfDay = null!;
         private Button btnLogout = null!;
         private Label lblFooter = null!;
         private System.Windows.Forms.Timer refreshTimer = null!;
@@ -49,6 +50,7 @@ namespace Snooker_Manager_POS.Forms
             btnAccounts.Click += (s, e) => OpenScreen(new Accounts_CreditManagement(_services));
             btnReports.Click += (s, e) => OpenScreen(new ReportsForm(_services));
             btnSettings.Click += (s, e) => OpenScreen(new SettingsForm(_services));
+            btnEndOfDay.Click += (s, e) => OpenScreen(new EndOfDayForm(_services));
             btnLogout.Click += BtnLogout_Click;
             refreshTimer.Tick += (s, e) => RefreshTables();
             Load += (s, e) => { RefreshTables(); refreshTimer.Start(); };
@@ -126,6 +128,7 @@ namespace Snooker_Manager_POS.Forms
             btnAccounts = new Button();
             btnReports = new Button();
             btnSettings = new Button();
+            btnEndOfDay = new Button();
             btnLogout = new Button();
             lblFooter = new Label();
             refreshTimer = new System.Windows.Forms.Timer(components);
@@ -159,6 +162,7 @@ namespace Snooker_Manager_POS.Forms
             flpMenu.Controls.Add(btnAccounts);
             flpMenu.Controls.Add(btnReports);
             flpMenu.Controls.Add(btnSettings);
+            flpMenu.Controls.Add(btnEndOfDay);
             flpMenu.Controls.Add(btnLogout);
             flpMenu.Dock = DockStyle.Left;
             flpMenu.FlowDirection = FlowDirection.TopDown;
@@ -180,6 +184,10 @@ namespace Snooker_Manager_POS.Forms
             // 
             btnSettings.Name = "btnSettings";
             btnSettings.Text = "Settings";
+            // btnEndOfDay
+            // 
+            btnEndOfDay.Name = "btnEndOfDay";
+            btnEndOfDay.Text = "End of Day";
             // 
             // btnLogout
             // 
