@@ -448,11 +448,18 @@ namespace Snooker_Manager_POS.Forms
 
         private void Accounts_CreditManagement_KeyDown(object sender, KeyEventArgs e)
         {
-            // The T key opens the frame transfer dialog as a modal child of this form.
-            if (e.KeyCode == Keys.T)
+            // The T key opens the frame transfer dialog as a modal child of this form, unless it
+            // is being typed into a text box (a member's name or a description).
+            if (e.KeyCode == Keys.T && ActiveControl is not TextBoxBase)
             {
                 using var f = new TransferFramesForm();
-                f.ShowDialog(this);
+                // A saved transfer changed frame counts in the database; the selected member is
+                // read again so its display and its next save carry them.
+                if (f.ShowDialog(this) == DialogResult.OK && _selectedMember != null)
+                {
+                    _selectedMember = _services.Members.GetById(_selectedMember.Id);
+                    DisplayMemberDetails();
+                }
                 e.Handled = true;
             }
         }
