@@ -40,6 +40,8 @@ namespace Snooker_Manager_POS.Forms
             tableLayoutPanel4 = new System.Windows.Forms.TableLayoutPanel();
             btnAddPayment = new System.Windows.Forms.Button();
             btnAddCredit = new System.Windows.Forms.Button();
+            btnPrintAllCredits = new System.Windows.Forms.Button();
+            btnExportCredits = new System.Windows.Forms.Button();
             label1 = new System.Windows.Forms.Label();
             txtSearchMember = new System.Windows.Forms.TextBox();
             btnSearch = new System.Windows.Forms.Button();
@@ -340,6 +342,8 @@ namespace Snooker_Manager_POS.Forms
             tableLayoutPanel4.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 25F));
             tableLayoutPanel4.Controls.Add(btnAddPayment, 2, 0);
             tableLayoutPanel4.Controls.Add(btnAddCredit, 1, 0);
+            tableLayoutPanel4.Controls.Add(btnPrintAllCredits, 0, 0);
+            tableLayoutPanel4.Controls.Add(btnExportCredits, 3, 0);
             tableLayoutPanel4.Dock = System.Windows.Forms.DockStyle.Fill;
             tableLayoutPanel4.Location = new System.Drawing.Point(3, 425);
             tableLayoutPanel4.Name = "tableLayoutPanel4";
@@ -370,6 +374,24 @@ namespace Snooker_Manager_POS.Forms
             btnAddCredit.TabIndex = 0;
             btnAddCredit.Text = "- Add Credit";
             btnAddCredit.UseVisualStyleBackColor = true;
+            // 
+            // btnPrintAllCredits
+            // 
+            btnPrintAllCredits.AutoSize = true;
+            btnPrintAllCredits.Dock = System.Windows.Forms.DockStyle.Left;
+            btnPrintAllCredits.Name = "btnPrintAllCredits";
+            btnPrintAllCredits.TabIndex = 2;
+            btnPrintAllCredits.Text = "Print All Credits";
+            btnPrintAllCredits.UseVisualStyleBackColor = true;
+            // 
+            // btnExportCredits
+            // 
+            btnExportCredits.AutoSize = true;
+            btnExportCredits.Dock = System.Windows.Forms.DockStyle.Right;
+            btnExportCredits.Name = "btnExportCredits";
+            btnExportCredits.TabIndex = 3;
+            btnExportCredits.Text = "Export Credits CSV";
+            btnExportCredits.UseVisualStyleBackColor = true;
             // 
             // label1
             // 
@@ -476,6 +498,8 @@ namespace Snooker_Manager_POS.Forms
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Button btnAddCredit;
         private System.Windows.Forms.Button btnAddPayment;
+        private System.Windows.Forms.Button btnPrintAllCredits;
+        private System.Windows.Forms.Button btnExportCredits;
         private System.Windows.Forms.Button btnWaiveBalance;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox txtDescription;

@@ -34,6 +34,8 @@ namespace Snooker_Manager_POS.Forms
             btnAddPayment.Click += (s, e) => AddTransaction(TransactionType.Payment);
             btnWaiveBalance.Click += BtnWaiveBalance_Click;
             btnPrintToday.Click  += BtnPrintToday_Click;
+            btnPrintAllCredits.Click += (s, e) => PrintingLogic.PrintAllCreditsReport(GetOutstandingCredits(), _services.Configuration.GetClubConfiguration());
+            btnExportCredits.Click += BtnExportCredits_Click;
         }
 
         /// <summary>
@@ -491,6 +493,37 @@ namespace Snooker_Manager_POS.Forms
             }
 
             PrintingLogic.PrintCreditTransactions(_selectedMember, todayTransactions, cfg);
+        }
+
+        /// <summary>
+        /// The all-members credit report: each member who owes the club, with the balance.
+        /// </summary>
+        internal List<PlayerCreditViewModel> GetOutstandingCredits()
+        {
+            return _services.Members.GetAll().Where(m => m.Balance < 0).OrderBy(m => m.Name)
+                .Select(m => new PlayerCreditViewModel { Name = m.Name, Balance = m.Balance }).ToList();
+        }
+
+        private void BtnExportCredits_Click(object sender, EventArgs e)
+        {
+            using var dlg = new SaveFileDialog
+            {
+                Filter = "CSV Files|*.csv",
+                FileName = $"Credits_{DateTime.Today:yyyyMMdd}.csv",
+                InitialDirectory = ExportPathHelper.GetDefaultExportDirectory(_services.Configuration)
+            };
+            if (dlg.ShowDialog(this) != DialogResult.OK) return;
+
+            try
+            {
+                string csv = PrintingLogic.ExportCreditsToCSV(GetOutstandingCredits(), _services.Configuration.GetClubConfiguration());
+                System.IO.File.WriteAllText(dlg.FileName, csv, System.Text.Encoding.UTF8);
+                _services.Notifications.ShowMessage($"Exported to {dlg.FileName}.", "Export", NotificationType.Information);
+            }
+            catch (Exception ex)
+            {
+                _services.Notifications.ShowMessage($"Export failed: {ex.Message}", "Export Error", NotificationType.Error);
+            }
         }
 
         private void txtSearchMember_Enter(object sender, EventArgs e)
