@@ -305,7 +305,7 @@ namespace Snooker_Manager_POS.Forms
             nudAmount.Value = 0;
             txtDescription.Clear();
 
-            MessageBox.Show("Transaction recorded successfully.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            _services.Notifications.ShowMessage("Transaction recorded successfully.", "Success", NotificationType.Information);
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ public partial class TransferFramesForm : Form {
         AppServices.Default.Members.Update(fromPlayer);
         AppServices.Default.Members.Update(toPlayer);
 
-        MessageBox.Show($"Successfully transferred {amount} {type} frames from {fromPlayer.Name} to {toPlayer.Name}.", "Transfer Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        AppServices.Default.Notifications.ShowMessage($"Successfully transferred {amount} {type} frames from {fromPlayer.Name} to {toPlayer.Name}.", "Transfer Complete", NotificationType.Information);
         // OK tells the caller a transfer was saved. Cancel closes without setting DialogResult.
         this.DialogResult = DialogResult.OK;
         this.Close();
