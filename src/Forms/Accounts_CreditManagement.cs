@@ -34,6 +34,8 @@ namespace Snooker_Manager_POS.Forms
             btnAddPayment.Click += (s, e) => AddTransaction(TransactionType.Payment);
             btnWaiveBalance.Click += BtnWaiveBalance_Click;
             btnPrintToday.Click  += BtnPrintToday_Click;
+            btnPrintAllCredits.Click += (s, e) => PrintingLogic.PrintAllCreditsReport(GetOutstandingCredits(), _services.Configuration.GetClubConfiguration());
+            btnExportCredits.Click += BtnExportCredits_Click;
         }
 
         /// <summary>
@@ -303,7 +305,7 @@ namespace Snooker_Manager_POS.Forms
             nudAmount.Value = 0;
             txtDescription.Clear();
 
-            MessageBox.Show("Transaction recorded successfully.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            _services.Notifications.ShowMessage("Transaction recorded successfully.", "Success", NotificationType.Information);
         }
 
         /// <summary>
@@ -448,11 +450,18 @@ namespace Snooker_Manager_POS.Forms
 
         private void Accounts_CreditManagement_KeyDown(object sender, KeyEventArgs e)
         {
-            // The T key opens the frame transfer dialog as a modal child of this form.
-            if (e.KeyCode == Keys.T)
+            // The T key opens the frame transfer dialog as a modal child of this form, unless it
+            // is being typed into a text box (a member's name or a description).
+            if (e.KeyCode == Keys.T && ActiveControl is not TextBoxBase)
             {
                 using var f = new TransferFramesForm();
-                f.ShowDialog(this);
+                // A saved transfer changed frame counts in the database; the selected member is
+                // read again so its display and its next save carry them.
+                if (f.ShowDialog(this) == DialogResult.OK && _selectedMember != null)
+                {
+                    _selectedMember = _services.Members.GetById(_selectedMember.Id);
+                    DisplayMemberDetails();
+                }
                 e.Handled = true;
             }
         }
@@ -484,6 +493,37 @@ namespace Snooker_Manager_POS.Forms
             }
 
             PrintingLogic.PrintCreditTransactions(_selectedMember, todayTransactions, cfg);
+        }
+
+        /// <summary>
+        /// The all-members credit report: each member who owes the club, with the balance.
+        /// </summary>
+        internal List<PlayerCreditViewModel> GetOutstandingCredits()
+        {
+            return _services.Members.GetAll().Where(m => m.Balance < 0).OrderBy(m => m.Name)
+                .Select(m => new PlayerCreditViewModel { Name = m.Name, Balance = m.Balance }).ToList();
+        }
+
+        private void BtnExportCredits_Click(object sender, EventArgs e)
+        {
+            using var dlg = new SaveFileDialog
+            {
+                Filter = "CSV Files|*.csv",
+                FileName = $"Credits_{DateTime.Today:yyyyMMdd}.csv",
+                InitialDirectory = ExportPathHelper.GetDefaultExportDirectory(_services.Configuration)
+            };
+            if (dlg.ShowDialog(this) != DialogResult.OK) return;
+
+            try
+            {
+                string csv = PrintingLogic.ExportCreditsToCSV(GetOutstandingCredits(), _services.Configuration.GetClubConfiguration());
+                System.IO.File.WriteAllText(dlg.FileName, csv, System.Text.Encoding.UTF8);
+                _services.Notifications.ShowMessage($"Exported to {dlg.FileName}.", "Export", NotificationType.Information);
+            }
+            catch (Exception ex)
+            {
+                _services.Notifications.ShowMessage($"Export failed: {ex.Message}", "Export Error", NotificationType.Error);
+            }
         }
 
         private void txtSearchMember_Enter(object sender, EventArgs e)
