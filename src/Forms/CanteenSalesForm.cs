@@ -178,11 +178,13 @@ namespace Snooker_Manager_POS.Forms
         private void RefreshHeldBillsList()
         {
             var heldBills = _services.Canteen.GetAllHeldBills();
+            // Binding a new DataSource can select the first entry and fire SelectedIndexChanged,
+            // which would load that bill into the cart, so the handler is off while the list is
+            // bound and the selection cleared.
+            lstHeldBills.SelectedIndexChanged -= LstHeldBills_SelectedIndexChanged;
             if (heldBills != null)
             {
-                // Bills are listed oldest hold first. Binding a new DataSource can select the
-                // first entry and fire SelectedIndexChanged, which loads that bill, so the
-                // selection is cleared afterwards.
+                // Bills are listed oldest hold first.
                 lstHeldBills.DataSource = heldBills.OrderBy(b => b.HoldTime).ToList();
                 lstHeldBills.Items.Equals(heldBills.Select(b => new { b.CustomerName, Total = b.Items.Sum(i => i.Price * i.Quantity) }).ToList());
                 lstHeldBills.DisplayMember = "CustomerName";
@@ -190,6 +192,7 @@ namespace Snooker_Manager_POS.Forms
             else
                 lstHeldBills.DataSource = null;
             lstHeldBills.ClearSelected();
+            lstHeldBills.SelectedIndexChanged += LstHeldBills_SelectedIndexChanged;
 
 
         }
