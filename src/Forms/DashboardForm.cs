@@ -25,6 +25,7 @@ namespace Snooker_Manager_POS.Forms
         private FlowLayoutPanel flpMenu = null!;
         private Button btnAccounts = null!;
         private Button btnReports = null!;
+        private Button btnCanteen = null!;
         private Button btnLogout = null!;
         private Label lblFooter = null!;
         private System.Windows.Forms.Timer refreshTimer = null!;
@@ -47,6 +48,7 @@ namespace Snooker_Manager_POS.Forms
 
             btnAccounts.Click += (s, e) => OpenScreen(new Accounts_CreditManagement(_services));
             btnReports.Click += (s, e) => OpenScreen(new ReportsForm(_services));
+            btnCanteen.Click += (s, e) => OpenScreen(new CanteenSalesForm(_services));
             btnLogout.Click += BtnLogout_Click;
             refreshTimer.Tick += (s, e) => RefreshTables();
             Load += (s, e) => { RefreshTables(); refreshTimer.Start(); };
@@ -123,6 +125,7 @@ namespace Snooker_Manager_POS.Forms
             flpMenu = new FlowLayoutPanel();
             btnAccounts = new Button();
             btnReports = new Button();
+            btnCanteen = new Button();
             btnLogout = new Button();
             lblFooter = new Label();
             refreshTimer = new System.Windows.Forms.Timer(components);
@@ -155,6 +158,7 @@ namespace Snooker_Manager_POS.Forms
             // 
             flpMenu.Controls.Add(btnAccounts);
             flpMenu.Controls.Add(btnReports);
+            flpMenu.Controls.Add(btnCanteen);
             flpMenu.Controls.Add(btnLogout);
             flpMenu.Dock = DockStyle.Left;
             flpMenu.FlowDirection = FlowDirection.TopDown;
@@ -171,6 +175,11 @@ namespace Snooker_Manager_POS.Forms
             // 
             btnReports.Name = "btnReports";
             btnReports.Text = "Reports";
+            // 
+            // btnCanteen
+            // 
+            btnCanteen.Name = "btnCanteen";
+            btnCanteen.Text = "Canteen";
             // 
             // btnLogout
             // 
