@@ -27,6 +27,7 @@ namespace Snooker_Manager_POS.Forms
         private Button btnReports = null!;
         private Button btnSettings = null!;
         private Button btnEndOfDay = null!;
+        private Button btnCanteen = null!;
         private Button btnLogout = null!;
         private Label lblFooter = null!;
         private System.Windows.Forms.Timer refreshTimer = null!;
@@ -51,6 +52,7 @@ namespace Snooker_Manager_POS.Forms
             btnReports.Click += (s, e) => OpenScreen(new ReportsForm(_services));
             btnSettings.Click += (s, e) => OpenScreen(new SettingsForm(_services));
             btnEndOfDay.Click += (s, e) => OpenScreen(new EndOfDayForm(_services));
+            btnCanteen.Click += (s, e) => OpenScreen(new CanteenSalesForm(_services));
             btnLogout.Click += BtnLogout_Click;
             refreshTimer.Tick += (s, e) => RefreshTables();
             Load += (s, e) => { RefreshTables(); refreshTimer.Start(); };
@@ -129,6 +131,7 @@ namespace Snooker_Manager_POS.Forms
             btnReports = new Button();
             btnSettings = new Button();
             btnEndOfDay = new Button();
+            btnCanteen = new Button();
             btnLogout = new Button();
             lblFooter = new Label();
             refreshTimer = new System.Windows.Forms.Timer(components);
@@ -163,6 +166,7 @@ namespace Snooker_Manager_POS.Forms
             flpMenu.Controls.Add(btnReports);
             flpMenu.Controls.Add(btnSettings);
             flpMenu.Controls.Add(btnEndOfDay);
+            flpMenu.Controls.Add(btnCanteen);
             flpMenu.Controls.Add(btnLogout);
             flpMenu.Dock = DockStyle.Left;
             flpMenu.FlowDirection = FlowDirection.TopDown;
@@ -184,10 +188,16 @@ namespace Snooker_Manager_POS.Forms
             // 
             btnSettings.Name = "btnSettings";
             btnSettings.Text = "Settings";
+            // 
             // btnEndOfDay
             // 
             btnEndOfDay.Name = "btnEndOfDay";
             btnEndOfDay.Text = "End of Day";
+            // 
+            // btnCanteen
+            // 
+            btnCanteen.Name = "btnCanteen";
+            btnCanteen.Text = "Canteen";
             // 
             // btnLogout
             // 
