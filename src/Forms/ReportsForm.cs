@@ -860,23 +860,6 @@ namespace Snooker_Manager_POS.Forms
                 return;
             }
 
-            // Export the columns in the order/visibility the operator sees on screen.
-            var visibleColumns = dgvReports.Columns.Cast<DataGridViewColumn>()
-                .Where(c => c.Visible)
-                .OrderBy(c => c.DisplayIndex)
-                .ToList();
-
-            var headers = visibleColumns
-                .Select(c => string.IsNullOrWhiteSpace(c.HeaderText) ? c.Name : c.HeaderText)
-                .ToList();
-
-            var rows = dgvReports.Rows.Cast<DataGridViewRow>()
-                .Where(r => !r.IsNewRow)
-                .Select(r => (IReadOnlyList<object?>)visibleColumns
-                    .Select(c => r.Cells[c.Index].Value)
-                    .ToList())
-                .ToList();
-
             var reportName = cmbReportCategory.SelectedItem?.ToString() ?? "Report";
             // The sub-category joins the suggested file name only while its box is showing.
             if (cmbExpenseCategory.Visible && cmbExpenseCategory.SelectedItem != null)
@@ -894,7 +877,7 @@ namespace Snooker_Manager_POS.Forms
 
             try
             {
-                var csv = GridCsvExporter.ToCsv(headers, rows);
+                var csv = ReportCsv();
                 // UTF-8 with a byte order mark lets Excel detect the encoding and show currency
                 // symbols correctly.
                 File.WriteAllText(dialog.FileName, csv, new UTF8Encoding(true));
@@ -906,6 +889,31 @@ namespace Snooker_Manager_POS.Forms
                 MessageBox.Show($"Could not write the CSV file: {ex.Message}", "Export Failed",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+        }
+
+        /// <summary>
+        /// The shown report as CSV text, as the export writes it.
+        /// </summary>
+        internal string ReportCsv()
+        {
+            // Export the columns in the order/visibility the operator sees on screen.
+            var visibleColumns = dgvReports.Columns.Cast<DataGridViewColumn>()
+                .Where(c => c.Visible)
+                .OrderBy(c => c.DisplayIndex)
+                .ToList();
+
+            var headers = visibleColumns
+                .Select(c => string.IsNullOrWhiteSpace(c.HeaderText) ? c.Name : c.HeaderText)
+                .ToList();
+
+            var rows = dgvReports.Rows.Cast<DataGridViewRow>()
+                .Where(r => !r.IsNewRow)
+                .Select(r => (IReadOnlyList<object?>)visibleColumns
+                    .Select(c => r.Cells[c.Index].Value)
+                    .ToList())
+                .ToList();
+
+            return GridCsvExporter.ToCsv(headers, rows);
         }
 
         private void txtPlayerName_KeyDown(object sender, KeyEventArgs e)
