@@ -721,13 +721,15 @@ namespace Snooker_Manager_POS.Logic
                 DrawDataTable(g, ref yPos, xPos, dt, small, regular, isFourColumn: true);
                 DrawLine(g, ref yPos, xPos, regular);
 
-                g.DrawString(AlignText("Sub Total:", $"{_config.CurrencySymbol}{subTotalCalc:0.00}"), small, Brushes.Black, xPos, yPos);
+                // These three amounts use default decimal formatting, not 0.00, so their decimal
+                // places follow whatever scale the values carry.
+                g.DrawString(AlignText("Sub Total:", $"{_config.CurrencySymbol}{subTotalCalc}"), small, Brushes.Black, xPos, yPos);
                 yPos += 15;
-                g.DrawString(AlignText("Discount:", $"{_config.CurrencySymbol}{discount:0.00}"), small, Brushes.Black, xPos, yPos);
+                g.DrawString(AlignText("Discount:", $"{_config.CurrencySymbol}{discount}"), small, Brushes.Black, xPos, yPos);
                 yPos += 15;
                 // Grand total is recomputed here as subtotal minus discount; the PaidAmount passed
                 // in is never printed.
-                g.DrawString(AlignText("GRAND TOTAL:", $"{_config.CurrencySymbol}{subTotalCalc - discount:0.00}"), small, Brushes.Black, xPos, yPos);
+                g.DrawString(AlignText("GRAND TOTAL:", $"{_config.CurrencySymbol}{subTotalCalc - discount}"), small, Brushes.Black, xPos, yPos);
                 yPos += 20;
 
                 // Call the helper function to print payment details
