@@ -93,10 +93,8 @@ namespace Snooker_Manager_POS
                 BackupManager.PerformAutomaticBackup(
                     services.Configuration.GetConfigValue("BackupDirectory"), db, logger);
 
-                if (!string.Equals(Environment.GetEnvironmentVariable("SNOOKER_POS_TEST_BYPASS_LICENSE"), "1", StringComparison.Ordinal))
-                {
-                    // Check license or show activation form
-                    if (!IsLicenseValid().GetAwaiter().GetResult())
+                // Check license or show activation form
+                if (!IsLicenseValid().GetAwaiter().GetResult())
                 {
                     using (Activation activationForm = new Activation())
                     {
@@ -105,7 +103,6 @@ namespace Snooker_Manager_POS
                             return; // Exit app if not activated
                         }
                     }
-                }
                 }
 
                 // Check for users. If none exist, create the first Admin.
