@@ -26,7 +26,7 @@ namespace Snooker_Manager_POS.Logic
             if (tables == null) return states;
 
             var now = currentTime ?? DateTime.Now;
-            var upcoming = _reservations.GetUpcoming(now);
+            var upcoming = _reservations.GetUpcoming(now.AddMinutes(-15));
             foreach (var table in tables.OrderBy(t => t.Id))
             {
                 var buttonText = table.IsSpecial ? (table.Name ?? string.Empty) + " (Special)" : table.Name ?? string.Empty;
