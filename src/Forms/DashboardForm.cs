@@ -28,9 +28,11 @@ namespace Snooker_Manager_POS.Forms
         private Button btnSettings = null!;
         private Button btnEndOfDay = null!;
         private Button btnCanteen = null!;
+        private Button btnReservations = null!;
         private Button btnLogout = null!;
         private Label lblFooter = null!;
         private System.Windows.Forms.Timer refreshTimer = null!;
+        private readonly HashSet<(int, DueActionType)> _announcedDueActions = new();
 
         public DashboardForm(IAppServices services)
         {
@@ -53,9 +55,10 @@ namespace Snooker_Manager_POS.Forms
             btnSettings.Click += (s, e) => OpenScreen(new SettingsForm(_services));
             btnEndOfDay.Click += (s, e) => OpenScreen(new EndOfDayForm(_services));
             btnCanteen.Click += (s, e) => OpenScreen(new CanteenSalesForm(_services));
+            btnReservations.Click += (s, e) => OpenScreen(new ReservationsForm(_services));
             btnLogout.Click += BtnLogout_Click;
-            refreshTimer.Tick += (s, e) => RefreshTables();
-            Load += (s, e) => { RefreshTables(); refreshTimer.Start(); };
+            refreshTimer.Tick += (s, e) => { RefreshTables(); CheckReservations(); };
+            Load += (s, e) => { RefreshTables(); CheckReservations(); refreshTimer.Start(); };
         }
 
         /// <summary>
@@ -86,6 +89,12 @@ namespace Snooker_Manager_POS.Forms
             }
             flpTables.ResumeLayout();
         }
+
+        /// <summary>
+        /// The reservations part: its button while the module is on, and the due-action tick.
+        /// </summary>
+        internal void CheckReservations() =>
+            btnReservations.Visible = ReservationsForm.ActOnDueActions(_services, DateTime.Now, _announcedDueActions);
 
         private void TableButton_Click(object? sender, EventArgs e)
         {
@@ -132,6 +141,7 @@ namespace Snooker_Manager_POS.Forms
             btnSettings = new Button();
             btnEndOfDay = new Button();
             btnCanteen = new Button();
+            btnReservations = new Button();
             btnLogout = new Button();
             lblFooter = new Label();
             refreshTimer = new System.Windows.Forms.Timer(components);
@@ -167,6 +177,7 @@ namespace Snooker_Manager_POS.Forms
             flpMenu.Controls.Add(btnSettings);
             flpMenu.Controls.Add(btnEndOfDay);
             flpMenu.Controls.Add(btnCanteen);
+            flpMenu.Controls.Add(btnReservations);
             flpMenu.Controls.Add(btnLogout);
             flpMenu.Dock = DockStyle.Left;
             flpMenu.FlowDirection = FlowDirection.TopDown;
@@ -198,6 +209,11 @@ namespace Snooker_Manager_POS.Forms
             // 
             btnCanteen.Name = "btnCanteen";
             btnCanteen.Text = "Canteen";
+            // 
+            // btnReservations
+            // 
+            btnReservations.Name = "btnReservations";
+            btnReservations.Text = "Reservations";
             // 
             // btnLogout
             // 
