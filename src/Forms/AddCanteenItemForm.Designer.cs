@@ -32,6 +32,7 @@ partial class AddCanteenItemForm
         // 
         // dgvCart
         // 
+        dgvCart.AllowUserToAddRows = false;
         dgvCart.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
         dgvCart.Dock = DockStyle.Fill;
         dgvCart.Location = new Point(442, 101);
