@@ -29,6 +29,7 @@ namespace Snooker_Manager_POS.Forms
             flpActions = new FlowLayoutPanel();
             btnBook = new Button();
             btnReschedule = new Button();
+            btnStartPlay = new Button();
             btnCancelBooking = new Button();
             btnNoShow = new Button();
             btnDelete = new Button();
@@ -129,6 +130,7 @@ namespace Snooker_Manager_POS.Forms
             // 
             flpActions.Controls.Add(btnBook);
             flpActions.Controls.Add(btnReschedule);
+            flpActions.Controls.Add(btnStartPlay);
             flpActions.Controls.Add(btnCancelBooking);
             flpActions.Controls.Add(btnNoShow);
             flpActions.Controls.Add(btnDelete);
@@ -147,6 +149,11 @@ namespace Snooker_Manager_POS.Forms
             // 
             btnReschedule.Name = "btnReschedule";
             btnReschedule.Text = "Reschedule";
+            // 
+            // btnStartPlay
+            // 
+            btnStartPlay.Name = "btnStartPlay";
+            btnStartPlay.Text = "Start Play";
             // 
             // btnCancelBooking
             // 
@@ -228,6 +235,7 @@ namespace Snooker_Manager_POS.Forms
         private FlowLayoutPanel flpActions;
         private Button btnBook;
         private Button btnReschedule;
+        private Button btnStartPlay;
         private Button btnCancelBooking;
         private Button btnNoShow;
         private Button btnDelete;

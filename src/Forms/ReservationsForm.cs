@@ -10,9 +10,9 @@ namespace Snooker_Manager_POS.Forms
 {
     /// <summary>
     /// The reservations screen, opened from the dashboard: books a table for a customer at a time
-    /// and length, lists the bookings still to be resolved, and reschedules, cancels, marks a
-    /// no-show or deletes the one picked. A deposit taken at booking goes into the cashbook; the
-    /// bill that the booking's play ends in counts it as paid.
+    /// and length, lists the bookings still to be resolved, and reschedules, starts play on,
+    /// cancels, marks a no-show or deletes the one picked. A deposit taken at booking goes into
+    /// the cashbook; the bill that the booking's play ends in counts it as paid.
     /// </summary>
     public partial class ReservationsForm : Form
     {
@@ -44,6 +44,7 @@ namespace Snooker_Manager_POS.Forms
             dgvReservations.SelectionChanged += (s, e) => ShowSelectedSlot();
             btnBook.Click += (s, e) => BookTable();
             btnReschedule.Click += (s, e) => RescheduleSelected();
+            btnStartPlay.Click += (s, e) => StartPlaySelected(form => form.ShowDialog(this) == DialogResult.OK);
             btnCancelBooking.Click += (s, e) => CancelSelected();
             btnNoShow.Click += (s, e) => MarkSelectedNoShow();
             btnDelete.Click += BtnDelete_Click;
@@ -163,6 +164,34 @@ namespace Snooker_Manager_POS.Forms
             }
             LoadReservations();
             return true;
+        }
+
+        /// <summary>
+        /// Starts play on the picked booking's table, if it is free, as the table's screen starts a
+        /// table: the booking's customer is filled in, the new session carries the booking's
+        /// charges and deposit, and the table's screen saves it and then opens on it. The booking
+        /// is then completed, so the tick no longer counts it as an unclaimed hold.
+        /// </summary>
+        internal bool StartPlaySelected(Func<Form, bool> showDialog)
+        {
+            if (SelectedReservation is not Reservation r) return false;
+            var table = _services.Tables.GetAll().FirstOrDefault(t => ReservationManager.MatchesTable(r, t.Id, t.Name));
+            if (table == null || !Reservation.CanTransition(r.Status, ReservationStatus.Completed) || _manager.IsTableOccupied(table.Id, table.Name))
+            {
+                Warn("Only a confirmed booking on a free table can be started.");
+                return false;
+            }
+
+            using var addPlayer = new AddPlayerToSessionForm(_config.DefaultBillingMode, isFirstPlayerOnTable: true, table, _services);
+            addPlayer.PrefillFromReservation(r, _manager.ResolveMember(r));
+            if (!showDialog(addPlayer)) return false;
+            using var tableScreen = new SessionManagementForm(table, _services);
+            tableScreen.AddSessions(addPlayer.NewSessions);
+            bool started = _manager.IsTableOccupied(table.Id, table.Name);
+            if (started) _services.Reservations.TryTransitionStatus(r.Id, r.Status, ReservationStatus.Completed);
+            LoadReservations();
+            if (started) showDialog(tableScreen);
+            return started;
         }
 
         /// <summary>
