@@ -38,6 +38,7 @@ namespace Snooker_Manager_POS.Forms
         private DataGridViewTextBoxColumn colCanteen = null!;
         private FlowLayoutPanel flpActions = null!;
         private Button btnAddPlayer = null!;
+        private Button btnCheckout = null!;
         private Button btnFrameType = null!;
         private Button btnStartRound = null!;
         private Button btnEndSession = null!;
@@ -61,6 +62,7 @@ namespace Snooker_Manager_POS.Forms
             lblTableName.Text = IsBilliards ? $"{_table.Name} [Billiards]" : _table.Name;
 
             btnAddPlayer.Click += (s, e) => AddPlayer();
+            btnCheckout.Click += (s, e) => Checkout();
             btnFrameType.Click += (s, e) => SetFrameType(this);
             btnStartRound.Click += (s, e) => StartRound();
             btnEndSession.Click += (s, e) => EndSession(this);
@@ -104,6 +106,7 @@ namespace Snooker_Manager_POS.Forms
 
             bool anyPlayer = _table.ActiveSessions.Count > 0;
             btnAddPlayer.Text = anyPlayer ? "Add Player" : "Start Session";
+            btnCheckout.Visible = anyPlayer;
             btnFrameType.Visible = anyPlayer && TableMode == TableBillingMode.PerFrame && !IsBilliards;
             btnStartRound.Visible = _table.ActiveSessions.Any(s => s.BillingMode == TableBillingMode.PerMinute && !s.IsTimedSessionActive);
             btnEndSession.Visible = _table.ActiveSessions.Any(s => s.IsTimedSessionActive);
@@ -265,6 +268,28 @@ namespace Snooker_Manager_POS.Forms
             LoadSessions();
         }
 
+        /// <summary>
+        /// Bills the selected player and takes the payment (PlayerBillingForm); the screen and the
+        /// board are read again afterwards.
+        /// </summary>
+        private void Checkout()
+        {
+            if ((dgvSessions.CurrentRow?.DataBoundItem as PlayerSessionViewModel)?.Session is not PlayerSession session)
+            {
+                Notify("Checkout", "Select a player first.", NotificationType.Information);
+                return;
+            }
+            using (var form = CheckoutForm(session))
+            {
+                form.ShowDialog(this);
+            }
+            LoadSessions();
+            (Owner as DashboardForm)?.RefreshTables();
+        }
+
+        internal PlayerBillingForm CheckoutForm(PlayerSession session) =>
+            new PlayerBillingForm(session, _table, _services.Members.GetById(session.MemberId), _services);
+
         private void DgvSessions_CellContentClick(object? sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.RowIndex >= _rows.Count) return;
@@ -363,6 +388,7 @@ namespace Snooker_Manager_POS.Forms
             colCanteen = new DataGridViewTextBoxColumn();
             flpActions = new FlowLayoutPanel();
             btnAddPlayer = new Button();
+            btnCheckout = new Button();
             btnFrameType = new Button();
             btnStartRound = new Button();
             btnEndSession = new Button();
@@ -466,6 +492,7 @@ namespace Snooker_Manager_POS.Forms
             flpActions.AutoSize = true;
             flpActions.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             flpActions.Controls.Add(btnAddPlayer);
+            flpActions.Controls.Add(btnCheckout);
             flpActions.Controls.Add(btnFrameType);
             flpActions.Controls.Add(btnStartRound);
             flpActions.Controls.Add(btnEndSession);
@@ -479,6 +506,11 @@ namespace Snooker_Manager_POS.Forms
             // 
             btnAddPlayer.Name = "btnAddPlayer";
             btnAddPlayer.Text = "Add Player";
+            // 
+            // btnCheckout
+            // 
+            btnCheckout.Name = "btnCheckout";
+            btnCheckout.Text = "Checkout";
             // 
             // btnFrameType
             // 
