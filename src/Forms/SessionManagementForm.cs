@@ -14,7 +14,7 @@ namespace Snooker_Manager_POS.Forms
     /// The screen of one table, opened from the dashboard: the players now on the table, their
     /// time, frames, games and canteen, and the actions of play on it.
     /// </summary>
-    public class SessionManagementForm : Form, IPerFrameSessionView, ITimedSessionView, IHoldSessionView
+    public partial class SessionManagementForm : Form, IPerFrameSessionView, ITimedSessionView, IHoldSessionView
     {
         private SnookerTable _table;
         private readonly IAppServices _services;
@@ -55,6 +55,7 @@ namespace Snooker_Manager_POS.Forms
             _hold = new HoldSessionController(_services);
 
             InitializeComponent();
+            InitializeMoveAndAdvancedActions();
             ThemeManager.ApplyThemeToForm(this);
 
             Text = _table.Name;
@@ -101,6 +102,7 @@ namespace Snooker_Manager_POS.Forms
             colDecrement.Visible = columns.ColDecrement;
             colGames.Visible = columns.ColBilliardGames;
             colAction.Visible = columns.ColAction;
+            ShowMoveAndAdvancedActions();
 
             bool anyPlayer = _table.ActiveSessions.Count > 0;
             btnAddPlayer.Text = anyPlayer ? "Add Player" : "Start Session";

@@ -117,4 +117,16 @@ namespace Snooker_Manager_POS.Logic.Controllers
         void Notify(string title, string message, NotificationType type);
     }
 
+    /// <summary>
+    /// The session screen's Move prompts: the target table, the end of a running timed round
+    /// (PromptTimedRoundEnd) and, in ask mode, a cross-game move's game type and billing mode.
+    /// Each returns null (or Cancel) when the operator backs out.
+    /// </summary>
+    public interface IMoveSessionView : Advanced.IAdvancedFlowPrompts
+    {
+        SnookerTable? SelectTargetTable(IReadOnlyList<SnookerTable> tables);
+        (SnookerFrameGameType? FrameType, BilliardGameType? BilliardGameType, TableBillingMode Mode)? PromptCrossGameType(SnookerTable target);
+        void Notify(string title, string message, NotificationType type);
+    }
+
 }
