@@ -46,9 +46,10 @@ public sealed class AdvancedFrameStrategy : IBillingStrategy
 
     public HistoryDescriptor BuildHistoryDescriptor(PlayerSession session)
     {
-        // The frame count adds up all three red types. The label comes from FrameType alone.
+        // The frame count adds up all three red types. The label is the series' game type
+        // (AdvancedGameType, which an advanced start sets in place of FrameType).
         int totalFrames = session.FramesLost6Red + session.FramesLost10Red + session.FramesLost15Red;
-        // Sessions without a frame type default to FifteenRed.
-        return new HistoryDescriptor(gameType: session.FrameType?.ToString() ?? SnookerFrameGameType.FifteenRed.ToString(), framesPlayed: totalFrames);
+        // Sessions without a game type default to FifteenRed.
+        return new HistoryDescriptor(gameType: (session.AdvancedGameType ?? session.FrameType)?.ToString() ?? SnookerFrameGameType.FifteenRed.ToString(), framesPlayed: totalFrames);
     }
 }
