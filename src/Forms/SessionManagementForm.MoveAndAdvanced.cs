@@ -26,7 +26,7 @@ namespace Snooker_Manager_POS.Forms
         {
             btnMovePlayer = new Button { Name = "btnMovePlayer", Text = "Move Player" };
             btnMoveTable = new Button { Name = "btnMoveTable", Text = "Move Table" };
-            btnChangeStakes = new Button { Name = "btnChangeStakes", Text = "Change Stakes" };
+            btnChangeStakes = new Button { Name = "btnChangeStakes", Text = "Change Stakes", AutoSize = true };
             btnEndMatch = new Button { Name = "btnEndMatch", Text = "End Match" };
             btnCancelSeries = new Button { Name = "btnCancelSeries", Text = "Cancel Series" };
             flpActions.Controls.AddRange(new Control[] { btnMovePlayer, btnMoveTable, btnChangeStakes, btnEndMatch, btnCancelSeries });
