@@ -2,7 +2,6 @@ using Snooker_Manager_POS.Logic;
 using Snooker_Manager_POS.Logic.Advanced;
 using Snooker_Manager_POS.Logic.Controllers;
 using Snooker_Manager_POS.Models;
-using PlayerSessionViewModel = Snooker_Manager_POS.ViewModels.PlayerSessionViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +30,7 @@ namespace Snooker_Manager_POS.Forms
             btnCancelSeries = new Button { Name = "btnCancelSeries", Text = "Cancel Series" };
             flpActions.Controls.AddRange(new Control[] { btnMovePlayer, btnMoveTable, btnChangeStakes, btnEndMatch, btnCancelSeries });
 
-            btnMovePlayer.Click += (s, e) => MovePlayers((dgvSessions.CurrentRow?.DataBoundItem as PlayerSessionViewModel)?.Session is PlayerSession selected
+            btnMovePlayer.Click += (s, e) => MovePlayers(SelectedSession is PlayerSession selected
                 ? new List<PlayerSession> { selected } : new List<PlayerSession>(), this);
             btnMoveTable.Click += (s, e) => MovePlayers(_table.ActiveSessions.ToList(), this);
             btnChangeStakes.Click += (s, e) => ChangeStakes(this);

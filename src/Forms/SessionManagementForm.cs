@@ -79,6 +79,11 @@ namespace Snooker_Manager_POS.Forms
             LoadSessions();
         }
 
+        /// <summary>
+        /// The player picked in the grid, if any.
+        /// </summary>
+        private PlayerSession? SelectedSession => (dgvSessions.CurrentRow?.DataBoundItem as PlayerSessionViewModel)?.Session;
+
         private bool IsBilliards => _table.GameCategory == TableGameCategory.Billiards;
 
         /// <summary>
@@ -258,7 +263,7 @@ namespace Snooker_Manager_POS.Forms
         /// </summary>
         private void OpenCanteen()
         {
-            if ((dgvSessions.CurrentRow?.DataBoundItem as PlayerSessionViewModel)?.Session is not PlayerSession session)
+            if (SelectedSession is not PlayerSession session)
             {
                 Notify("Canteen", "Select a player first.", NotificationType.Information);
                 return;
@@ -276,7 +281,7 @@ namespace Snooker_Manager_POS.Forms
         /// </summary>
         private void Checkout()
         {
-            if ((dgvSessions.CurrentRow?.DataBoundItem as PlayerSessionViewModel)?.Session is not PlayerSession session)
+            if (SelectedSession is not PlayerSession session)
             {
                 Notify("Checkout", "Select a player first.", NotificationType.Information);
                 return;
