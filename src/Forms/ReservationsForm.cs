@@ -257,9 +257,16 @@ namespace Snooker_Manager_POS.Forms
         /// </summary>
         internal static bool ActOnDueActions(IAppServices services, DateTime now, ISet<(int, DueActionType)> announced)
         {
-            var config = services.Configuration.GetClubConfiguration();
-            if (!config.ReservationsModuleEnabled || config.ReservationAutomationLevel == ReservationAutomationLevel.Off)
-                return config.ReservationsModuleEnabled;
+            // The two keys are read alone, as the configuration reads them (module on by default,
+            // automation off by default): the tick runs every few seconds, and the whole club
+            // configuration is loaded only when there is something to act on.
+            var configuration = services.Configuration;
+            bool moduleEnabled = !bool.TryParse(configuration.GetConfigValue("ReservationsModuleEnabled"), out bool enabled) || enabled;
+            if (!moduleEnabled || !Enum.TryParse(configuration.GetConfigValue("ReservationAutomationLevel"), out ReservationAutomationLevel level)
+                || level == ReservationAutomationLevel.Off)
+                return moduleEnabled;
+
+            var config = configuration.GetClubConfiguration();
 
             var manager = services.CreateReservationManager();
             var lines = new List<string>();
