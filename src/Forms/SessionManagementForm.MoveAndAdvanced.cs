@@ -112,9 +112,9 @@ namespace Snooker_Manager_POS.Forms
             if (decision == TimedRoundDecision.NonPayer && timed!.RequiresAlternativePrompt) timed.AlternativeCommit();
             else plan.Commit();
 
+            var targetPeer = _services.Sessions.GetActiveByTableId(target.Id).FirstOrDefault();
             if (plan.IsCrossGameMove)
             {
-                var targetPeer = _services.Sessions.GetActiveByTableId(target.Id).FirstOrDefault();
                 bool askMode = bool.TryParse(_services.Configuration.GetConfigValue("CrossGameMoveAskMode"), out var ask) && ask;
                 var mode = targetPeer?.BillingMode ?? (config.DefaultBillingMode == "PerFrame" ? TableBillingMode.PerFrame : TableBillingMode.PerMinute);
                 (SnookerFrameGameType? FrameType, BilliardGameType? BilliardGameType, TableBillingMode Mode)? choice;
@@ -127,8 +127,15 @@ namespace Snooker_Manager_POS.Forms
                     return false;
                 }
                 (session.FrameType, session.BilliardGameType, session.BillingMode) = choice.Value;
-                session.UsesTimedSessionManagement = session.BillingMode == TableBillingMode.PerMinute;
             }
+            else
+            {
+                // One billing shape per table: a seated peer's mode wins, and what was played in the old mode stays billed in its own segment.
+                var mode = SessionSegmentService.ResolveBillingMode(targetPeer, session.BillingMode);
+                if (mode != session.BillingMode && segments.HasCurrentSegmentProgress(session)) segments.SnapshotCurrentSegment(session, _table, DateTime.Now, config);
+                session.BillingMode = mode;
+            }
+            session.UsesTimedSessionManagement = session.BillingMode == TableBillingMode.PerMinute;
 
             session.TableId = target.Id;
             session.TableName = target.Name;

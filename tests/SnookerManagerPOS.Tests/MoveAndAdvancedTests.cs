@@ -139,6 +139,42 @@ public class MoveAndAdvancedTests
     }
 
     [Fact]
+    public void MovedPlayerTakesTheBillingModeOfTheTargetTableAndKeepsWhatWasPlayedBefore()
+    {
+        using var test = new TestServices();
+        var services = test.Services;
+        var table = AddTable(services, "Table 1");
+        var framed = AddTable(services, "Table 2");
+        var timed = AddTable(services, "Table 3");
+        using var screen = new SessionManagementForm(table, services);
+        screen.AddSessions(Player(services, "Ali", TableBillingMode.PerMinute));
+        screen.StartRound();
+        var ali = Saved(services, "Ali");
+        ali.TimedSessionStartTime = DateTime.Now.AddHours(-1);
+        services.Sessions.Update(ali);
+        screen.LoadSessions();
+        using var framedScreen = new SessionManagementForm(framed, services);
+        framedScreen.AddSessions(Player(services, "Bilal", TableBillingMode.PerFrame, SnookerFrameGameType.FifteenRed));
+        using var timedScreen = new SessionManagementForm(timed, services);
+        timedScreen.AddSessions(Player(services, "Omar", TableBillingMode.PerMinute));
+        timedScreen.StartRound();
+
+        // A lone timed player's round ends for the move and the player plays per frame beside Bilal.
+        Assert.Equal(SessionControllerOutcome.CloseForm, screen.MovePlayers(new List<PlayerSession> { Saved(services, "Ali") }, new AnsweringMoveView { Target = "Table 2" }));
+        ali = Saved(services, "Ali");
+        Assert.Equal((framed.Id, TableBillingMode.PerFrame, false, SnookerFrameGameType.FifteenRed), (ali.TableId, ali.BillingMode, ali.UsesTimedSessionManagement, ali.FrameType));
+        Assert.InRange(Bill(services, "Ali").TimeCost, 599, 601);
+
+        // Bilal's frame stays billed when he joins the running round of Table 3.
+        framedScreen.LoadSessions();
+        framedScreen.CountFrame(Saved(services, "Bilal"), true);
+        framedScreen.MovePlayers(new List<PlayerSession> { Saved(services, "Bilal") }, new AnsweringMoveView { Target = "Table 3" });
+        var bilal = Saved(services, "Bilal");
+        Assert.Equal((timed.Id, TableBillingMode.PerMinute, true), (bilal.TableId, bilal.BillingMode, bilal.TimedSessionStartTime.HasValue));
+        Assert.Equal(150m, Bill(services, "Bilal").FramesCost);
+    }
+
+    [Fact]
     public void SeriesIsStartedItsStakesChangedAndItsMatchesEndedIntoTheHistory()
     {
         using var test = new TestServices();
