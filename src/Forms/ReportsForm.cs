@@ -106,6 +106,8 @@ namespace Snooker_Manager_POS.Forms
                 Items = s.Items
             }).ToList();
 
+            var allCanteenHistory = _canteenHistory.Concat(standaloneHistory).ToList();
+
             // Unbinding first drops the previous report's columns, since each report binds a
             // different anonymous row shape.
             dgvReports.DataSource = null;
@@ -165,8 +167,10 @@ namespace Snooker_Manager_POS.Forms
                     break;
 
                 case "Expense Report":
+                    // The expense report's own total and count go on the summary after the range's figures.
+                    UpdateSummaryLabels(_sessionHistory, allCanteenHistory, currency, startOfDay, endOfDay);
                     DisplayExpenseReport(startOfDay, endOfDay);
-                    break;
+                    return;
 
                 case "End of Day History":
                     DisplayEndOfDayHistory(startOfDay, endOfDay);
@@ -184,7 +188,6 @@ namespace Snooker_Manager_POS.Forms
             }
 
             // --- Update Summary Stats matching the returned data set ---
-            var allCanteenHistory = _canteenHistory.Concat(standaloneHistory).ToList();
             UpdateSummaryLabels(_sessionHistory, allCanteenHistory, currency, startOfDay, endOfDay);
         }
 
@@ -226,7 +229,8 @@ namespace Snooker_Manager_POS.Forms
 
             var totalExpenses = cashOut + bankOut;
             var totalFrames = _sessionHistory.Sum(h => h.FramesPlayed);
-            var totalGrossSales = matchRevenue + canteenRevenue;
+            // A table bill's total already holds its canteen, so only the counter and held canteen bills are added.
+            var totalGrossSales = matchRevenue + standaloneCanteen;
 
             decimal netProfit = 0;
             // With no inventory list the canteen profit stays at zero rather than failing.
