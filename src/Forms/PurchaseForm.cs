@@ -80,7 +80,8 @@ public partial class PurchaseForm : Form
                 // cast to int.
                 if ((int)row.Cells["Id"].Value == currentId.Value)
                 {
-                    row.Selected = true;
+                    // As the current row, which the purchase reads, not only highlighted.
+                    dgvCanteenItems.CurrentCell = row.Cells["Name"];
                     // Only the first matching row is selected.
                     return;
                 }
