@@ -10,8 +10,8 @@ namespace Snooker_Manager_POS.Forms;
 public partial class AddCanteenItemForm : Form
 {
     /// <summary>
-    /// Holds the session's own CartItem objects, so +/- in the grid changes them in place before
-    /// confirm. Only the item list is reassigned on confirm; Escape closes without it.
+    /// Holds copies of the session's CartItem objects, so +/- in the grid changes only the copies
+    /// before confirm. Only the item list is reassigned on confirm; Escape closes without it.
     /// </summary>
     private readonly BindingList<CartItem> _internalCart = new();
     private readonly PlayerSession _session;
@@ -78,7 +78,8 @@ public partial class AddCanteenItemForm : Form
         {
             // Add item to binding list to show in cart grid
             // Also, store its initial quantity for delta calculation later
-            _internalCart.Add(cartItem);
+            _internalCart.Add(new CartItem
+                {Name = cartItem.Name, Price = cartItem.Price, Quantity = cartItem.Quantity, OriginalItem = cartItem.OriginalItem});
             // Snapshot of the quantity already billed when the form opened. Confirm subtracts it
             // from the final quantity so stock already taken on an earlier visit is not taken
             // twice.
