@@ -27,6 +27,7 @@ namespace Snooker_Manager_POS.Forms
             this.Load += CanteenSalesForm_Load;
 
             dgvCart.UserDeletingRow += DgvCart_UserDeletingRow;
+            dgvCart.CellValidating += DgvCart_CellValidating;
             // Any add, remove or reset of the cart recomputes the total, including the clears done
             // while loading a held bill.
             _cart.ListChanged += (s, e) => UpdateTotal();
@@ -224,6 +225,11 @@ namespace Snooker_Manager_POS.Forms
             var existingCartItem = _cart.FirstOrDefault(ci => ci.OriginalItem.Id == itemToAdd.Id);
             if (existingCartItem != null)
             {
+                if (!allowOverselling && existingCartItem.Quantity >= itemToAdd.StockQuantity)
+                {
+                    MessageBox.Show($"No more stock available for '{itemToAdd.Name}'.", "Out of Stock", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
                 existingCartItem.Quantity++;
                 // The quantity is changed on the object itself, which raises no list event, so
                 // ResetBindings is needed to redraw the grid and, through ListChanged, the total.
@@ -411,6 +417,18 @@ namespace Snooker_Manager_POS.Forms
                     RefreshHeldBillsList();
                     PopulateItemButtons(); // Refresh item button stock levels after sale
                 }
+            }
+        }
+
+        private void DgvCart_CellValidating(object? sender, DataGridViewCellValidatingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.RowIndex >= _cart.Count || dgvCart.Columns[e.ColumnIndex].Name != "Quantity") return;
+            bool allowOverselling = bool.TryParse(_services.Configuration.GetConfigValue("AllowOverselling"), out bool overselling) && overselling;
+            if (!int.TryParse(Convert.ToString(e.FormattedValue), out int qty) || qty <= 0
+                || (!allowOverselling && qty > _cart[e.RowIndex].OriginalItem.StockQuantity))
+            {
+                MessageBox.Show("Please enter a quantity above zero that does not exceed the available stock.", "Invalid Quantity", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                e.Cancel = true;
             }
         }
 
