@@ -126,9 +126,9 @@ namespace Snooker_Manager_POS.Forms
             {
                 // Amounts are written as symbol plus N2 text, not bare numbers, so a spreadsheet
                 // will read them as text. N2 follows the current culture and may add group
-                // separators.
-                var issued = r.Issued.HasValue ? $"{currencySymbol} {r.Issued:N2}" : string.Empty;
-                var received = r.Received.HasValue ? $"{currencySymbol} {r.Received:N2}" : string.Empty;
+                // separators, so each amount is quoted.
+                var issued = r.Issued.HasValue ? $"\"{currencySymbol} {r.Issued:N2}\"" : string.Empty;
+                var received = r.Received.HasValue ? $"\"{currencySymbol} {r.Received:N2}\"" : string.Empty;
                 // Only commas and double quotes trigger quoting, with inner quotes doubled. Player
                 // names are written unquoted, so a comma in a name shifts that row's columns.
                 var desc = r.Description.Contains(',') || r.Description.Contains('"') ? $"\"{r.Description.Replace("\"", "\"\"")}\"" : r.Description;
@@ -138,7 +138,7 @@ namespace Snooker_Manager_POS.Forms
             var totalReceived = _rows.Sum(r => r.Received ?? 0);
             // The totals line puts both totals in the last two columns, under Received and
             // Description, and has no net figure.
-            sb.AppendLine($",,,,Total Issued: {currencySymbol} {totalIssued:N2},Total Received: {currencySymbol} {totalReceived:N2}");
+            sb.AppendLine($",,,,\"Total Issued: {currencySymbol} {totalIssued:N2}\",\"Total Received: {currencySymbol} {totalReceived:N2}\"");
 
             try
             {
