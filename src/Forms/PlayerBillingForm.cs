@@ -16,6 +16,7 @@ namespace Snooker_Manager_POS.Forms
         private ClubConfiguration _clubConfig; // Club configuration
         private bool _isFinalizingPayment;
         private decimal _extraChargesAtOpen;
+        private bool _endTimeStampedAtLoad;
 
         public PaymentResult PaymentResult { get; private set; }
 
@@ -97,6 +98,7 @@ namespace Snooker_Manager_POS.Forms
             if (!_session.EndTime.HasValue)
             {
                 _session.EndTime = DateTime.Now;
+                _endTimeStampedAtLoad = true;
             }
 
             // A bill passed in with a nonzero total is shown as given. Only a zero total makes the
@@ -262,10 +264,8 @@ namespace Snooker_Manager_POS.Forms
                 calculatedDiscount = enteredValue;
             }
 
-            // Both discounts are cleared first, so after a successful apply only the chosen
-            // category carries a discount.
-            _session.FramesDiscount = 0m;
-            _session.CanteenDiscount = 0m;
+            // Both discounts are set once the entry passes its checks, so after a successful apply
+            // only the chosen category carries a discount.
 
             if (rbFramesDiscount.Checked)
             {
@@ -277,6 +277,7 @@ namespace Snooker_Manager_POS.Forms
                     return;
                 }
                 _session.FramesDiscount = calculatedDiscount;
+                _session.CanteenDiscount = 0m;
             }
             else if (rbCanteenDiscount.Checked)
             {
@@ -285,6 +286,7 @@ namespace Snooker_Manager_POS.Forms
                     _ = MessageBox.Show($"Discount cannot exceed the total canteen cost of {_clubConfig.CurrencySymbol}{totalCanteenCost:0.00}.", "Invalid Discount", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
+                _session.FramesDiscount = 0m;
                 _session.CanteenDiscount = calculatedDiscount;
             }
             else
@@ -343,7 +345,11 @@ namespace Snooker_Manager_POS.Forms
             // box, undoes the extra charge written into the shared session while the dialog was
             // open.
             if (DialogResult != DialogResult.OK)
+            {
                 _session.ExtraCharges = _extraChargesAtOpen;
+                if (_endTimeStampedAtLoad)
+                    _session.EndTime = null;
+            }
         }
 
         private void BtnFinalizePayment_Click(object sender, EventArgs e)

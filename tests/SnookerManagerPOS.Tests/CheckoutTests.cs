@@ -59,6 +59,39 @@ public class CheckoutTests
     }
 
     [Fact]
+    public void DiscountRefusedForExceedingTheMatchCostLeavesTheEarlierDiscountOnThePaidBill()
+    {
+        using var test = new TestServices();
+        var services = test.Services;
+        var table = AddTable(services, "Table 1");
+        using var screen = new SessionManagementForm(table, services);
+        screen.AddSessions(new[] { Player(services, "Ali", TableBillingMode.PerFrame, 2) });
+        EventHandler closeMessages = (s, e) =>
+        {
+            foreach (var message in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToList()) message.Close();
+        };
+        Application.Idle += closeMessages;
+        try
+        {
+            using var billing = screen.CheckoutForm(Row(screen, "Ali"));
+            billing.Show();
+            ((RadioButton)billing.Controls.Find("rbFramesDiscount", true).Single()).Checked = true;
+            var discount = (NumericUpDown)billing.Controls.Find("nudDiscount", true).Single();
+            var apply = (Button)billing.Controls.Find("btnApplyDiscount", true).Single();
+            discount.Value = 50m;
+            apply.PerformClick();
+            discount.Value = 1000m;
+            apply.PerformClick();
+            Assert.Equal("Rs250.00", billing.Controls.Find("lblTotalBill", true).Single().Text);
+            typeof(PlayerBillingForm).GetMethod("BtnFinalizePayment_Click", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(billing, new object[] { null, EventArgs.Empty });
+        }
+        finally { Application.Idle -= closeMessages; }
+
+        Assert.Equal(250m, services.History.GetBillsByPlayerName("Ali").Single().TotalAmount);
+        Assert.Equal(0m, services.Members.GetByName("Ali").Balance);
+    }
+
+    [Fact]
     public void TimedPlayersBillDetailsAddUpToTheBillAndWhatIsNotPaidGoesOnCredit()
     {
         using var test = new TestServices();

@@ -208,6 +208,34 @@ public class MoveAndAdvancedTests
     }
 
     [Fact]
+    public void PlayerWhoCancelsThePaymentAtTheSeriesEndIsBilledAgainAndTheTableStaysInUse()
+    {
+        using var test = new TestServices();
+        var services = test.Services;
+        var table = AddTable(services, "Table 1");
+        Assert.True(AdvancedGameCoordinator.Start(AddMember(services, "Ali"), AddMember(services, "Bilal"), table, SnookerFrameGameType.FifteenRed, 3, services).IsOk);
+        int paymentScreens = 0;
+        EventHandler cancelPayment = (s, e) =>
+        {
+            foreach (var billing in Application.OpenForms.OfType<PlayerBillingForm>().ToList()) { paymentScreens++; billing.Close(); }
+        };
+        Application.Idle += cancelPayment;
+        try
+        {
+            using var form = new AdvancedGameEndForm(services.Tables.GetById(table.Id), services);
+            form.Show();
+            ((RadioButton)form.Controls.Find("rbPlayer1Winner", true).Single()).Checked = true;
+            var endSession = (Button)form.Controls.Find("btnEndSession", true).Single();
+            endSession.PerformClick();
+            endSession.PerformClick();
+        }
+        finally { Application.Idle -= cancelPayment; }
+
+        Assert.Equal(2, paymentScreens);
+        Assert.Equal(SnookerTableStatus.InUse, services.Tables.GetById(table.Id).Status);
+    }
+
+    [Fact]
     public void CancelledSeriesLeavesNoActiveSession()
     {
         using var test = new TestServices();
