@@ -371,7 +371,8 @@ public partial class SettingsForm : Form, ITableSettingsView, IMemberSettingsVie
 
         var depositMode = ValueFor(ReservationDepositModeOptions, cmbReservationDepositMode.SelectedItem);
         config.SetConfigValue("ReservationDepositMode", depositMode.ToString());
-        config.SetConfigValue("ReservationDepositAmount", nudReservationDepositAmount.Value.ToString());
+        config.SetConfigValue("ReservationDepositAmount",
+            nudReservationDepositAmount.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         var noShowPolicy = ValueFor(ReservationNoShowPolicyOptions, cmbReservationNoShowPolicy.SelectedItem);
         config.SetConfigValue("ReservationNoShowPolicy", noShowPolicy.ToString());
