@@ -76,8 +76,9 @@ namespace Snooker_Manager_POS.Logic.Advanced
             {
                 var active = sessionRepo.GetActiveByPlayerName(member.Name);
                 // IsPlayerActive and the lookup are separate queries; when the second finds
-                // nothing, resolution falls through to the held check.
-                if (active != null)
+                // nothing, or a session of another member with the same name, resolution falls
+                // through to the held check.
+                if (active != null && active.MemberId == member.Id)
                 {
                     var table = tableRepo.GetById(active.TableId);
                     if (table == null)
@@ -98,7 +99,8 @@ namespace Snooker_Manager_POS.Logic.Advanced
             // Held sessions are matched by name, ignoring case; the first match wins if several
             // share it.
             var heldMatch = held.FirstOrDefault(s =>
-                s.PlayerName != null && s.PlayerName.Equals(member.Name, StringComparison.OrdinalIgnoreCase));
+                s.PlayerName != null && s.PlayerName.Equals(member.Name, StringComparison.OrdinalIgnoreCase)
+                && s.MemberId == member.Id);
             if (heldMatch != null)
             {
                 var heldTable = tableRepo.GetById(heldMatch.TableId);
