@@ -120,7 +120,7 @@ public sealed class CanteenPurchaseController
         
         // With zero or negative existing stock there is no meaningful old cost to blend, so the
         // new price is used as is.
-        if (totalNewQuantity <= 0)
+        if (currentStock <= 0)
         {
             return newPurchasePrice;
         }
