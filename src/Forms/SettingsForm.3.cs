@@ -174,7 +174,7 @@ namespace Snooker_Manager_POS.Forms
         {
             // A selected grid row makes the controller update that item; no selection means a new
             // item is added.
-            var selectedItem = dgvCanteenItems.CurrentRow?.DataBoundItem as CanteenItem;
+            var selectedItem = dgvCanteenItems.SelectedRows.Count > 0 ? dgvCanteenItems.CurrentRow?.DataBoundItem as CanteenItem : null;
             var outcome = _canteenController.AddOrUpdateItem(
                 txtCanteenItemName.Text,
                 nudSalePrice.Value,

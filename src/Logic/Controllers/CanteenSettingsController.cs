@@ -56,10 +56,10 @@ public sealed class CanteenSettingsController
         var existingByName = _canteen.GetItemByName(itemName);
         // An unchanged name finds the item being edited itself, which must not count as a
         // duplicate.
-        var isUpdatingSameItem = selectedItem is not null && existingByName is not null && selectedItem.Id == existingByName.Id;
+        var isUpdatingSameItem = selectedItem is not null && (existingByName is null || selectedItem.Id == existingByName.Id);
 
         // When a selected item is renamed to a name nobody uses, existingByName is null, so the
-        // flow falls through to the insert branch and adds a new item.
+        // selected item is updated under its new name.
         if (existingByName is not null && !isUpdatingSameItem)
         {
             view.Notify("Duplicate Name",
@@ -84,7 +84,7 @@ public sealed class CanteenSettingsController
                 selectedItem!.Name = itemName;
                 selectedItem.SalePrice = salePrice;
                 // StockQuantity is read-only on edit — kept exactly as-is
-                selectedItem.StockQuantity = existingByName!.StockQuantity;
+                selectedItem.StockQuantity = existingByName?.StockQuantity ?? selectedItem.StockQuantity;
                 selectedItem.LowStockThreshold = lowStockThreshold;
                 _canteen.UpdateItem(selectedItem);
 
