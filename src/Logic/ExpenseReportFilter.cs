@@ -40,10 +40,10 @@ namespace Snooker_Manager_POS.Logic
                 e.Date >= startInclusive &&
                 e.Date <= endInclusive);
 
-            // Category matching here is exact and case-sensitive, while the options list below
+            // Category matching here is case-insensitive, like the options list below, which
             // de-duplicates case-insensitively.
             if (!string.IsNullOrWhiteSpace(category) && category != AllCategories)
-                query = query.Where(e => NormalizeCategory(e.Category) == category);
+                query = query.Where(e => string.Equals(NormalizeCategory(e.Category), category, StringComparison.OrdinalIgnoreCase));
 
             return query.OrderByDescending(e => e.Date).ToList();
         }
