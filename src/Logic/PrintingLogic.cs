@@ -427,18 +427,20 @@ namespace Snooker_Manager_POS.Logic
             sb.AppendLine("Player Name,Credit Balance");
 
             decimal total = 0m;
+            // An amount that holds a comma is quoted, as a name is, so it stays in one CSV column.
+            static string Field(string text) => text.Contains(',') ? $"\"{text}\"" : text;
             foreach (var credit in credits)
             {
                 // Escape commas in names if needed
                 string escapedName = credit.Name.Contains(',') ? $"\"{credit.Name}\"" : credit.Name;
                 // N2 uses the current culture's group separator, which in many locales is a comma,
-                // so a balance like 1,250.00 splits into an extra CSV column.
-                sb.AppendLine($"{escapedName},{currency} {credit.Balance:N2}");
+                // as in 1,250.00.
+                sb.AppendLine($"{escapedName},{Field($"{currency} {credit.Balance:N2}")}");
                 total += credit.Balance;
             }
 
             sb.AppendLine();
-            sb.AppendLine($"Total Outstanding,{currency} {total:N2}");
+            sb.AppendLine($"Total Outstanding,{Field($"{currency} {total:N2}")}");
             // Summary rows follow a blank line, so a reader parsing the file as one table will see
             // these as extra two-column rows.
             sb.AppendLine($"Report Generated,{DateTime.Now:dd/MM/yyyy HH:mm}");
