@@ -298,14 +298,14 @@ namespace Snooker_Manager_POS.Logic.Repositories
                     case "ReservationOvertimePolicy":
                         if (Enum.TryParse<ReservationOvertimePolicy>(value, out var rop)) config.ReservationOvertimePolicy = rop; break;
                     case "ReservationOvertimeGraceMinutes": if (int.TryParse(value, out var rogm)) config.ReservationOvertimeGraceMinutes = rogm; break;
-                    case "ReservationOvertimeRate":     if (decimal.TryParse(value, out var roxr)) config.ReservationOvertimeRate = roxr; break;
+                    case "ReservationOvertimeRate":     if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out var roxr)) config.ReservationOvertimeRate = roxr; break;
                     case "ReservationFixedEarlyEndPolicy":
                         if (Enum.TryParse<ReservationFixedEarlyEndPolicy>(value, out var rfp)) config.ReservationFixedEarlyEndPolicy = rfp; break;
                     case "ReservationDepositMode":
                         if (Enum.TryParse<ReservationDepositMode>(value, out var rdm)) config.ReservationDepositMode = rdm; break;
                     case "ReservationNoShowPolicy":
                         if (Enum.TryParse<ReservationNoShowPolicy>(value, out var rnp)) config.ReservationNoShowPolicy = rnp; break;
-                    case "ReservationDepositAmount":    if (decimal.TryParse(value, out var rda)) config.ReservationDepositAmount = rda; break;
+                    case "ReservationDepositAmount":    if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out var rda)) config.ReservationDepositAmount = rda; break;
                     case "ReservationAutomationLevel":
                         if (Enum.TryParse<ReservationAutomationLevel>(value, out var ral)) config.ReservationAutomationLevel = ral; break;
                     case "ReservationsModuleEnabled":
