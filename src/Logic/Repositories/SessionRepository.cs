@@ -192,9 +192,9 @@ namespace Snooker_Manager_POS.Logic.Repositories
 
         public List<PlayerSession> GetAllActive()
         {
-            // Rows with a NULL Status fail the != 'Held' test in SQL and are left out here,
-            // although Insert treats a null Status as active.
-            var sql = "SELECT SessionJson, Status, EndTime FROM PlayerSessions WHERE EndTime IS NULL AND Status != 'Held';";
+            // Rows with a NULL Status are included here, as Insert treats a null Status as
+            // active.
+            var sql = "SELECT SessionJson, Status, EndTime FROM PlayerSessions WHERE EndTime IS NULL AND (Status IS NULL OR Status != 'Held');";
             return DeserializeSessions(sql);
         }
 
@@ -234,13 +234,13 @@ namespace Snooker_Manager_POS.Logic.Repositories
         {
             // Only this lookup ignores case. The duplicate check in Insert and IsPlayerActive
             // compare names exactly, so "Ann" and "ann" differ there.
-            var sql = "SELECT SessionJson, Status, EndTime FROM PlayerSessions WHERE PlayerName = @Name COLLATE NOCASE AND EndTime IS NULL AND Status != 'Held';";
+            var sql = "SELECT SessionJson, Status, EndTime FROM PlayerSessions WHERE PlayerName = @Name COLLATE NOCASE AND EndTime IS NULL AND (Status IS NULL OR Status != 'Held');";
             return DeserializeSessions(sql, new { Name = playerName }).FirstOrDefault();
         }
 
         public List<PlayerSession> GetActiveByTableId(int tableId)
         {
-            var sql = "SELECT SessionJson, Status, EndTime FROM PlayerSessions WHERE TableId = @TableId AND EndTime IS NULL AND Status != 'Held';";
+            var sql = "SELECT SessionJson, Status, EndTime FROM PlayerSessions WHERE TableId = @TableId AND EndTime IS NULL AND (Status IS NULL OR Status != 'Held');";
             return DeserializeSessions(sql, new { TableId = tableId });
         }
 
@@ -248,7 +248,7 @@ namespace Snooker_Manager_POS.Logic.Repositories
         {
             using var conn = _connectionFactory();
             conn.Open();
-            var sql = "SELECT COUNT(*) FROM PlayerSessions WHERE PlayerName = @PlayerName AND EndTime IS NULL AND Status != 'Held';";
+            var sql = "SELECT COUNT(*) FROM PlayerSessions WHERE PlayerName = @PlayerName AND EndTime IS NULL AND (Status IS NULL OR Status != 'Held');";
             return conn.ExecuteScalar<long>(sql, new { PlayerName = playerName }) > 0;
         }
 
