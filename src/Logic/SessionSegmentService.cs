@@ -52,8 +52,10 @@ namespace Snooker_Manager_POS.Logic
             session.FramesLost15Red = 0;
             session.BilliardGamesPlayed = 0;
             // PauseStartTime is not cleared, so a pause still in progress continues into the next
-            // segment.
+            // segment, counted from this boundary.
             session.PausedDuration = TimeSpan.Zero;
+            if (session.PauseStartTime.HasValue)
+                session.PauseStartTime = now;
             if (session.BillingMode == TableBillingMode.PerMinute)
                 session.TimedSessionStartTime = null;
 
