@@ -51,12 +51,12 @@ namespace Snooker_Manager_POS.Forms
         private RadioButton rbPerFrame;
         private RadioButton rbAdvanced;
 
-        public AddPlayerToSessionForm(string bilingmode, bool isFirstPlayerOnTable, SnookerTable targetTable = null, IAppServices services = null)
+        public AddPlayerToSessionForm(string billingMode, bool isFirstPlayerOnTable, SnookerTable targetTable = null, IAppServices services = null)
         {
             InitializeComponent();
             ThemeManager.ApplyThemeToForm(this);
             _isFirstPlayer = isFirstPlayerOnTable;
-            _billingMode = bilingmode;
+            _billingMode = billingMode;
             _targetTable = targetTable;
             _services = services ?? AppServices.Default;
             _segmentService = _services.CreateSessionSegmentService();
