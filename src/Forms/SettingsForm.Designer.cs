@@ -14,7 +14,7 @@ namespace Snooker_Manager_POS.Forms
             this.Load += new System.EventHandler(this.SettingsForm_Load);
             this.btnSaveAll.Click += new System.EventHandler(this.BtnSaveAll_Click);
             this.btnCancel.Click += (s, e) => this.Close();
-            this.tabControlSettings.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.YourTabControl_DrawItem);
+            this.tabControlSettings.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.TabControlSettings_DrawItem);
             this.tabControlSettings.SelectedIndexChanged += new System.EventHandler(this.TabControlSettings_SelectedIndexChanged);
             this.dgvTables.SelectionChanged += new System.EventHandler(this.DgvTables_SelectionChanged);
             this.btnAddTable.Click += new System.EventHandler(this.BtnAddTable_Click);
@@ -88,7 +88,7 @@ namespace Snooker_Manager_POS.Forms
         }
 
         // --- MODERN UI: Custom TabControl Drawing ---
-        private void YourTabControl_DrawItem(object? sender, DrawItemEventArgs e)
+        private void TabControlSettings_DrawItem(object? sender, DrawItemEventArgs e)
         {
             var tabControl = sender as TabControl;
             if (tabControl == null) return;
