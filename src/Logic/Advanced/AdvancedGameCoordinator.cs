@@ -562,8 +562,8 @@ namespace Snooker_Manager_POS.Logic.Advanced
             if (s.Status == "Held") return;
             // Example: 2 six-red frames and 1 billiard game lost gives 3, so a segment is written;
             // a total of 0 writes none.
-            int totalForensic = s.FramesLost6Red + s.FramesLost10Red + s.FramesLost15Red + s.BilliardGamesPlayed;
-            if (totalForensic <= 0) return;
+            int totalCounted = s.FramesLost6Red + s.FramesLost10Red + s.FramesLost15Red + s.BilliardGamesPlayed;
+            if (totalCounted <= 0) return;
             s.BillingSegments.Add(new BillingSegment
             {
                 BillingMode = s.BillingMode,
