@@ -427,12 +427,12 @@ namespace Snooker_Manager_POS.Logic
             sb.AppendLine("Player Name,Credit Balance");
 
             decimal total = 0m;
-            // An amount that holds a comma is quoted, as a name is, so it stays in one CSV column.
+            // A name or an amount that holds a comma is quoted, so it stays in one CSV column.
             static string Field(string text) => text.Contains(',') ? $"\"{text}\"" : text;
             foreach (var credit in credits)
             {
                 // Escape commas in names if needed
-                string escapedName = credit.Name.Contains(',') ? $"\"{credit.Name}\"" : credit.Name;
+                string escapedName = Field(credit.Name);
                 // N2 uses the current culture's group separator, which in many locales is a comma,
                 // as in 1,250.00.
                 sb.AppendLine($"{escapedName},{Field($"{currency} {credit.Balance:N2}")}");
