@@ -67,7 +67,7 @@ namespace Snooker_Manager_POS.Forms
         }
 
         /// <summary>
-        /// Each call uses DateTime.Now as the end time. Screen, print and shift close each see the
+        /// Each call uses DateTime.Now as the end time. Screen and print each see the
         /// totals at the moment they run, not a snapshot taken when the form opened.
         /// </summary>
         private EndOfDayReportData GenerateReportData()
@@ -236,9 +236,9 @@ namespace Snooker_Manager_POS.Forms
             }
 
             var config = _services.Configuration.GetClubConfiguration();
-            var report = GenerateReportData();
+            var report = _reportGenerator.GenerateEndOfDayReport(shift.StartTime, DateTime.Now);
 
-            // Combine the report's cash in hand with this shift's opening balance.
+            // Combine the cash in hand taken since this shift started with its opening balance.
             decimal expectedCash = shift.StartingCash + report.CashInHand;
 
             decimal endingCash;

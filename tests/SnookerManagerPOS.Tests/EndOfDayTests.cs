@@ -1,3 +1,4 @@
+using System.Reflection;
 using Snooker_Manager_POS.Forms;
 using Snooker_Manager_POS.Logic;
 using Snooker_Manager_POS.Models;
@@ -117,15 +118,37 @@ public class EndOfDayTests
         using var test = new TestServices();
         var services = test.Services;
         MakeDay(services);
-        int shiftId = services.Shifts.Insert(1, "cashier", 100m);
-        var shift = services.Shifts.GetActive(1);
+        services.Configuration.SetConfigValue("ShiftsEnabled", "True");
+        services.Users.Insert(new User { Username = "cashier", PasswordHash = BCrypt.Net.BCrypt.HashPassword("pass"), Role = UserRole.Cashier });
+        Assert.True(AuthManager.Login("cashier", "pass", services.Users));
+        var user = AuthManager.CurrentUser!;
+        int shiftId = services.Shifts.Insert(user.Id, "cashier", 100m);
+        services.Cashbook.Insert(new CashbookEntry { FlowType = CashFlowType.In, Amount = 25m, Category = "Misc", Description = "shift takings" });
 
-        // As End Shift does: the expected cash is the shift's float and the day's cash in hand.
-        var report = new ReportGenerator(services).GenerateEndOfDayReport(DayManager.GetCurrentDayStartTime(services.Configuration), DateTime.Now);
-        services.Shifts.End(shift.Id, shift.StartingCash + report.CashInHand, 530m, "short");
+        // The count and the reason are typed into End Shift's two input boxes.
+        EventHandler answer = (s, e) =>
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f is not EndOfDayForm).ToList())
+            {
+                var box = Descendants(form).OfType<TextBox>().FirstOrDefault();
+                if (box == null) { form.Close(); continue; }
+                box.Text = form.Text.Contains("Cash Count") ? "120" : "short";
+                form.DialogResult = DialogResult.OK;
+            }
+        };
+        static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => Descendants(x).Prepend(x));
+        Application.Idle += answer;
+        try
+        {
+            using var form = new EndOfDayForm(services);
+            form.Show();
+            typeof(EndOfDayForm).GetMethod("BtnEndShift_Click", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+        finally { Application.Idle -= answer; AuthManager.Logout(); }
 
+        // The takings of the day before the shift started are not in its drawer.
         var ended = services.Shifts.GetAll().Single(s => s.Id == shiftId);
-        Assert.Equal(("Closed", 540m, 530m, -10m), (ended.Status, ended.ExpectedEndingCash, ended.ActualEndingCash, ended.Discrepancy));
-        Assert.False(services.Shifts.HasActiveShift(1));
+        Assert.Equal(("Closed", 125m, 120m, -5m, "short"), (ended.Status, ended.ExpectedEndingCash, ended.ActualEndingCash, ended.Discrepancy, ended.DiscrepancyReason));
+        Assert.False(services.Shifts.HasActiveShift(user.Id));
     }
 }
