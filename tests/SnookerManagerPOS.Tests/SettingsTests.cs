@@ -172,6 +172,19 @@ public class SettingsTests
     }
 
     [Fact]
+    public void SavingTheClubConfigurationToADatabaseThatRefusesWritesReportsTheFailure()
+    {
+        using var test = new TestServices();
+        var readOnly = new Snooker_Manager_POS.Logic.Repositories.ConfigurationRepository(
+            () => new Microsoft.Data.Sqlite.SqliteConnection($"Data Source={test.DbPath};Mode=ReadOnly;"));
+        var club = readOnly.GetClubConfiguration();
+        club.ClubName = "Cue Club";
+
+        Assert.Throws<AggregateException>(() => readOnly.UpdateClubConfiguration(club));
+        Assert.NotEqual("Cue Club", test.Services.Configuration.GetConfigValue("ClubName"));
+    }
+
+    [Fact]
     public void SettingsScreenShowsEveryTabToAnAdministratorAndHidesTheAdminTabsFromACashier()
     {
         using var test = new TestServices();

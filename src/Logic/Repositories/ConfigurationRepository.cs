@@ -184,11 +184,13 @@ namespace Snooker_Manager_POS.Logic.Repositories
             if (config == null) return;
 
             // Writes back scalar properties only; child collections are owned by their repositories.
+            var failures = new List<Exception>();
             foreach (var prop in config.GetType().GetProperties(
                          System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
             {
                 // Each property is written in its own try block. A failed write skips that key and
-                // keeps the earlier writes, and nothing is rolled back.
+                // keeps the earlier writes, and nothing is rolled back; the failures are thrown
+                // together after the loop, so the caller knows the settings were not all saved.
                 try
                 {
                     // Only List<T> is treated as a child collection. Any other collection type
@@ -203,8 +205,10 @@ namespace Snooker_Manager_POS.Logic.Repositories
                     // never read.
                     SetConfigValue(prop.Name, serialized);
                 }
-                catch { /* never let one bad key throw the whole loop. */ }
+                catch (Exception ex) { failures.Add(ex); /* never let one bad key stop the whole loop. */ }
             }
+            if (failures.Count > 0)
+                throw new AggregateException("Some configuration values could not be saved.", failures);
         }
 
         private static string SerializeValue(object raw)
