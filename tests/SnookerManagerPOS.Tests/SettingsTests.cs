@@ -220,6 +220,8 @@ public class SettingsTests
         using var test = new TestServices();
         var services = test.Services;
         string folder = Path.Combine(Path.GetTempPath(), "pos-backup-" + Guid.NewGuid().ToString("N"));
+        // The program keeps its database and logs in this folder, so it exists whenever it runs.
+        Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Snooker Manager POS"));
         try
         {
             services.Members.Insert(new Member { Name = "Kept", MembershipId = "M-100" });
